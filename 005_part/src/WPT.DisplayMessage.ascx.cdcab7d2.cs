@@ -37,6 +37,7 @@ public partial class WPT_DisplayMessage : System.Web.UI.UserControl
     #endregion
 
     private string strMessage;
+    private WPT_Common objCommon;
 
     public string Message
     {

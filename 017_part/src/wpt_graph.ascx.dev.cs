@@ -11,13 +11,10 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Drawing.Drawing2D;
-using BED.BusinessAccessLayer;
-using BED.SharedControlsLibrary;
 using Syncfusion.Drawing;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Chart;
 using System.Text;
-using ChartImportData;
 using System.Data.OleDb;
 using System.Web.Security;
 
