@@ -1,4 +1,6 @@
 <%@ Page Language="C#" MasterPageFile="~/Site.master" Inherits="TreeViewPage" Title="Node Monitor" %>
+<%@ Register Src="~/NodeMonitorTab/WPT_Report.ascx" TagName="WPT_Report" TagPrefix="uc4" %>
+<%@ Register Src="~/GroupInfo/ChangeSetPoint.ascx" TagName="ChangeSetPoint" TagPrefix="uc3" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <asp:Panel ID="Panel1" runat="server">
         <table>
@@ -28,8 +30,8 @@
                     </asp:Menu>
                     <asp:MultiView ID="MultiView1" runat="server">
                         <asp:View ID="Dashboard" runat="server"></asp:View>
-                        <asp:View ID="ChangeSetpoint" runat="server"></asp:View>
-                        <asp:View ID="Reports" runat="server"></asp:View>
+                        <asp:View ID="ChangeSetpoint" runat="server"><uc3:ChangeSetPoint ID="ChangeSetPoint1" runat="server" /></asp:View>
+                        <asp:View ID="Reports" runat="server"><uc4:WPT_Report ID="WPT_Report1" runat="server" /></asp:View>
                         <asp:View ID="RepeaterHealth" runat="server"></asp:View>
                         <asp:View ID="View1" runat="server"></asp:View>
                     </asp:MultiView>

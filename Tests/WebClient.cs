@@ -130,8 +130,9 @@ public class WebClient : IDisposable
             fields[name] = Attr(m.Value, "value") ?? (type is "checkbox" or "radio" ? "on" : "");
         }
         foreach (Match m in Regex.Matches(body, $@"(<select\b{Attrs}>)(.*?)</select>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
-            if (Attr(m.Groups[1].Value, "name") is { } name && !HasFlag(m.Groups[1].Value, "disabled"))
-                fields[name] = SelectValue(m.Groups[2].Value) ?? "";
+            if (Attr(m.Groups[1].Value, "name") is { } name && !HasFlag(m.Groups[1].Value, "disabled")
+                && SelectValue(m.Groups[2].Value, HasFlag(m.Groups[1].Value, "multiple")) is { } value)
+                fields[name] = value; // a browser posts nothing for a list with no option it can send
         foreach (Match m in Regex.Matches(body, $@"(<textarea\b{Attrs}>)(.*?)</textarea>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
             if (Attr(m.Groups[1].Value, "name") is { } name && !HasFlag(m.Groups[1].Value, "disabled"))
                 fields[name] = TextareaValue(m.Groups[2].Value);
@@ -149,10 +150,10 @@ public class WebClient : IDisposable
         return found.FirstOrDefault();
     }
 
-    static string SelectValue(string options)
+    static string SelectValue(string options, bool multiple = false)
     {
         var all = Regex.Matches(options, $@"<option\b({Attrs})>(.*?)</option>", RegexOptions.Singleline | RegexOptions.IgnoreCase).ToList();
-        var option = all.FirstOrDefault(o => HasFlag(o.Groups[1].Value, "selected")) ?? all.FirstOrDefault();
+        var option = all.FirstOrDefault(o => HasFlag(o.Groups[1].Value, "selected")) ?? (multiple ? null : all.FirstOrDefault());
         return option == null ? null : Attr("<option " + option.Groups[1].Value + ">", "value") ?? WebUtility.HtmlDecode(option.Groups[2].Value).Trim();
     }
 

@@ -134,12 +134,12 @@ public partial class WPT_TableAlarmDetails : System.Web.UI.UserControl
             // spreadsheet opens it.
             currentContext.Response.ContentType = "text/csv";
             currentContext.Response.AppendHeader("Content-Disposition", "attachment; filename=" + strExportFileName);
-            // Response.End ends the request by throwing ThreadAbortException, which the empty
-            // catch below swallows; everything written so far is sent as the download, so no later
-            // page output follows.
+            // Response.End ends the request by throwing ThreadAbortException, which the catch
+            // below lets through (Mono at times loses an abort that a catch swallows); everything
+            // written so far is sent as the download, so no later page output follows.
             currentContext.Response.End();
         }
-        catch (Exception)
+        catch (Exception objException) when (!(objException is System.Threading.ThreadAbortException))
         {
         }
     }

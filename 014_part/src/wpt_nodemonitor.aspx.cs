@@ -55,7 +55,10 @@ public class TreeViewPage : System.Web.UI.Page, System.Web.SessionState.IRequire
 
             Menu3.Items[0].Selected = true;
             MultiView1.ActiveViewIndex = 0;
+            // Mono raises SelectedNodeChanged when populateTreeview selects the first node; the page starts with the all-groups selection.
+            TreeView1.SelectedNodeChanged -= TreeView1_SelectedNodeChanged;
             populateTreeview();
+            TreeView1.SelectedNodeChanged += TreeView1_SelectedNodeChanged;
         }
     }
 

@@ -332,6 +332,7 @@ public class Configuration_Repeater : System.Web.UI.UserControl
         // GetNextNodeID leaves the offset untouched, so Cancel resets it here.
         txtOffsetValue.Text = "0";
         btnAdd.Text = "Add";
+        txtNodeID.ReadOnly = false;
     }
 
 }

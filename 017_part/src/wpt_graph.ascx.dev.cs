@@ -82,12 +82,11 @@ public class WPT_Graph : System.Web.UI.UserControl
         {
             txtStartDate.Text = (System.DateTime.Now.AddDays(-1)).ToString().Split(' ')[0];
             txtEndDate.Text = System.DateTime.Now.ToString().Split(' ')[0];
-            StartTime_DropDownList.Text = System.DateTime.Now.Hour.ToString() + ":00 " + System.DateTime.Now.ToString().Split(' ')[2];
-            EndTime_DropDownList.Text = System.DateTime.Now.Hour.ToString() + ":00 " + System.DateTime.Now.ToString().Split(' ')[2];
+            StartTime_DropDownList.Text = System.DateTime.Now.ToString("%h") + ":00 " + System.DateTime.Now.ToString().Split(' ')[2];
+            EndTime_DropDownList.Text = System.DateTime.Now.ToString("%h") + ":00 " + System.DateTime.Now.ToString().Split(' ')[2];
 
-            // Hour minus 12 gives the 12-hour value for afternoon hours to match the list item
-            // text, such as "3:00 PM". The AM/PM part comes from the third space-separated token
-            // of the current culture's date string.
+            // The 12-hour value ("%h") matches the list item text, such as "3:00 PM". The AM/PM
+            // part comes from the third space-separated token of the current culture's date string.
             if (System.DateTime.Now.Hour == 12)
             {
                 StartTime_DropDownList.SelectedValue = System.DateTime.Now.Hour.ToString() + ":00 " + System.DateTime.Now.ToString().Split(' ')[2];
@@ -95,8 +94,8 @@ public class WPT_Graph : System.Web.UI.UserControl
             }
             else
             {
-                StartTime_DropDownList.SelectedValue = (System.DateTime.Now.Hour - 12).ToString() + ":00 " + System.DateTime.Now.ToString().Split(' ')[2];
-                EndTime_DropDownList.SelectedValue = (System.DateTime.Now.Hour - 12).ToString() + ":00 " + System.DateTime.Now.ToString().Split(' ')[2];
+                StartTime_DropDownList.SelectedValue = System.DateTime.Now.ToString("%h") + ":00 " + System.DateTime.Now.ToString().Split(' ')[2];
+                EndTime_DropDownList.SelectedValue = System.DateTime.Now.ToString("%h") + ":00 " + System.DateTime.Now.ToString().Split(' ')[2];
             }
 
             ChartWebControl1.AutoTempFileCleanUp = true;

@@ -46,7 +46,7 @@ public class Commands_RawDataQuery : System.Web.UI.UserControl
             string RawdataPath = System.Configuration.ConfigurationManager.AppSettings["RawdataPath"].ToString();
             string RawdataFileName = System.Configuration.ConfigurationManager.AppSettings["RawdataFileName"].ToString();
 
-            System.IO.DirectoryInfo dirRawdata = new System.IO.DirectoryInfo(RawdataPath + @"\DiagnosticDataLog");
+            System.IO.DirectoryInfo dirRawdata = new System.IO.DirectoryInfo(Path.Combine(RawdataPath, "DiagnosticDataLog"));
             if (!dirRawdata.Exists)
             {
                 dirRawdata.Create();
@@ -59,7 +59,7 @@ public class Commands_RawDataQuery : System.Web.UI.UserControl
             }
 
             string fileNm = "WPT_DiagnosticData_V";
-            string LogPath = dirRawdata.ToString() + "\\";
+            string LogPath = dirRawdata.FullName + System.IO.Path.DirectorySeparatorChar;
             // The timestamp is to the second, e.g. 20240131142501 gives
             // WPT_DiagnosticData_V20240131142501.log.
             string sLogFile = fileNm + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".log";
