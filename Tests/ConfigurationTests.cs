@@ -31,10 +31,8 @@ public class ConfigurationTests
     /// <summary>The grid's postback target (its UniqueID).</summary>
     internal static string Target(WebClient web, string grid) => WebClient.Attr(web.Element(grid).Tag, "id").Replace('_', '$');
 
-    internal static Task<string> Send(WebClient web, string target, Dictionary<string, string> fields = null) => web.Post(target, fields);
-
     internal static Task<string> Select(WebClient web, string grid, string marker) =>
-        Send(web, Target(web, grid), new() { ["__EVENTARGUMENT"] = "Select$" + Row(web, grid, marker).Index });
+        web.Post(Target(web, grid), new() { ["__EVENTARGUMENT"] = "Select$" + Row(web, grid, marker).Index });
 
     internal static string DeleteButton(string rowHtml)
     {
@@ -44,14 +42,14 @@ public class ConfigurationTests
     }
 
     internal static Task<string> AddNode(WebClient web, string hexID, string name, string location = "") =>
-        Send(web, "Repeater1$btnAdd", new() { [web.FindName("txtNodeID")] = hexID, [web.FindName("txtNodeName")] = name, [web.FindName("txtLocation")] = location });
+        web.Post("Repeater1$btnAdd", new() { [web.FindName("txtNodeID")] = hexID, [web.FindName("txtNodeName")] = name, [web.FindName("txtLocation")] = location });
 
     /// <summary>Adds an empty node group through the form; returns the ID the form generated.</summary>
     internal static async Task<int> AddGroup(WebClient web, string name)
     {
         await web.Get(Page);
         var id = int.Parse(web.Value("hdnNodeGroupID"));
-        await Send(web, "NodeGroup1$btnAdd", new() { [web.FindName("txtGroupName")] = name });
+        await web.Post("NodeGroup1$btnAdd", new() { [web.FindName("txtGroupName")] = name });
         Assert.Equal(name, WebClient.Scalar("SELECT NodeGroupName FROM WPT_NodeGroup WHERE NodeGroupID = @id", ("id", id)));
         return id;
     }
@@ -70,7 +68,7 @@ public class ConfigurationTests
         Assert.Equal(hex.EndsWith('0') ? (next + 1).ToString("X4") : hex, web.Value("txtNodeID"));
         Assert.Equal(next.ToString(), web.Value("txtBacnetID"));
 
-        await Send(web, "Repeater1$btnAdd", new()
+        await web.Post("Repeater1$btnAdd", new()
         {
             [web.FindName("txtNodeID")] = "4001", [web.FindName("txtNodeName")] = "Cfg Node", [web.FindName("txtLocation")] = "Lab",
             [web.FindName("txtBacnetID")] = "777", [web.FindName("txtOffsetValue")] = "2",
@@ -84,19 +82,19 @@ public class ConfigurationTests
         Assert.Equal(("4001", "Cfg Node", "Lab", "777", "2", "Update"),
             (web.Value("txtNodeID"), web.Value("txtNodeName"), web.Value("txtLocation"), web.Value("txtBacnetID"), web.Value("txtOffsetValue"), web.Value("Repeater1_btnAdd")));
         Assert.Contains("readonly", web.Element("txtNodeID").Tag);
-        await Send(web, "Repeater1$btnAdd", new() { [web.FindName("txtLocation")] = "Roof", [web.FindName("txtOffsetValue")] = "-1" });
+        await web.Post("Repeater1$btnAdd", new() { [web.FindName("txtLocation")] = "Roof", [web.FindName("txtOffsetValue")] = "-1" });
         Assert.Equal("Roof/-1", WebClient.Scalar("SELECT CONCAT(Location, '/', OffsetValue) FROM WPT_Nodes WHERE ID = 16385"));
         Assert.Equal("Add", web.Value("Repeater1_btnAdd"));
 
         // Cancel returns to add mode with a fresh form.
         await Select(web, "gvNodes", ">4001<");
-        await Send(web, "Repeater1$btnCancel");
+        await web.Post("Repeater1$btnCancel");
         Assert.Equal(("Add", "", "0"), (web.Value("Repeater1_btnAdd"), web.Value("txtNodeName") ?? "", web.Value("txtOffsetValue")));
         Assert.DoesNotContain("readonly", web.Element("txtNodeID").Tag);
 
         // Delete removes the node and its readings.
         WebClient.Exec("INSERT INTO WPT_NodeData (NodeID, AmbientTemp, SetTemp, CreatedTime) VALUES (16385, 70, 72, NOW())");
-        await Send(web, DeleteButton(Row(web, "gvNodes", ">4001<").Html));
+        await web.Post(DeleteButton(Row(web, "gvNodes", ">4001<").Html));
         Assert.Equal(0L, WebClient.Scalar("SELECT COUNT(*) FROM WPT_Nodes WHERE ID = 16385"));
         Assert.Equal(0L, WebClient.Scalar("SELECT COUNT(*) FROM WPT_NodeData WHERE NodeID = 16385"));
         Clean();
@@ -135,11 +133,11 @@ public class ConfigurationTests
         var id = int.Parse(web.Value("hdnNodeGroupID"));
         Assert.Equal(Convert.ToInt32(WebClient.Scalar("SELECT MAX(NodeGroupID) + 1 FROM WPT_NodeGroup")), id);
 
-        await Send(web, "imgbtnSelect", new() { [web.FindName("lstAvailableNodes")] = "16386" });
-        await Send(web, "imgbtnSelect", new() { [web.FindName("lstAvailableNodes")] = "16387" });
+        await web.Post("imgbtnSelect", new() { [web.FindName("lstAvailableNodes")] = "16386" });
+        await web.Post("imgbtnSelect", new() { [web.FindName("lstAvailableNodes")] = "16387" });
         Assert.Contains(">Cfg Two<", web.Element("lstSelectedNodes").Inner);
         Assert.Contains(">Cfg Three<", web.Element("lstSelectedNodes").Inner);
-        await Send(web, "NodeGroup1$btnAdd", new() { [web.FindName("txtGroupName")] = "Cfg Group", [web.FindName("txtDescription")] = "First" });
+        await web.Post("NodeGroup1$btnAdd", new() { [web.FindName("txtGroupName")] = "Cfg Group", [web.FindName("txtDescription")] = "First" });
         Assert.Contains("Successfully Updated.", web.Html);
         Assert.Equal("First", WebClient.Scalar("SELECT Description FROM WPT_NodeGroup WHERE NodeGroupID = @id AND NodeGroupName = 'Cfg Group'", ("id", id)));
         Assert.Equal("16386,16387", WebClient.Scalar("SELECT GROUP_CONCAT(NodeID ORDER BY NodeID) FROM WPT_NodeGroupDetails WHERE NodeGroupID = @id", ("id", id)));
@@ -149,18 +147,18 @@ public class ConfigurationTests
         Assert.Equal((id.ToString(), "Cfg Group", "First", "Update"),
             (web.Value("hdnNodeGroupID"), web.Value("txtGroupName"), web.Value("txtDescription"), web.Value("NodeGroup1_btnAdd")));
         Assert.Contains(">Cfg Three<", web.Element("lstSelectedNodes").Inner);
-        await Send(web, "imgbtnUnselect", new() { [web.FindName("lstSelectedNodes")] = "16387" });
-        await Send(web, "NodeGroup1$btnAdd", new() { [web.FindName("txtDescription")] = "Second" });
+        await web.Post("imgbtnUnselect", new() { [web.FindName("lstSelectedNodes")] = "16387" });
+        await web.Post("NodeGroup1$btnAdd", new() { [web.FindName("txtDescription")] = "Second" });
         Assert.Equal("Second", WebClient.Scalar("SELECT Description FROM WPT_NodeGroup WHERE NodeGroupID = @id", ("id", id)));
         Assert.Equal("16386", WebClient.Scalar("SELECT GROUP_CONCAT(NodeID) FROM WPT_NodeGroupDetails WHERE NodeGroupID = @id", ("id", id)));
         Assert.Equal("Add", web.Value("NodeGroup1_btnAdd"));
 
         // Cancel clears the form; delete removes the group and its members.
         await Select(web, "gvNodeGroup", ">Cfg Group<");
-        await Send(web, "NodeGroup1$btnCancel");
+        await web.Post("NodeGroup1$btnCancel");
         Assert.Equal(("", "Add"), (web.Value("txtGroupName") ?? "", web.Value("NodeGroup1_btnAdd")));
         Assert.DoesNotContain("<option", web.Element("lstSelectedNodes").Inner);
-        await Send(web, DeleteButton(Row(web, "gvNodeGroup", ">Cfg Group<").Html));
+        await web.Post(DeleteButton(Row(web, "gvNodeGroup", ">Cfg Group<").Html));
         Assert.Equal(0L, WebClient.Scalar("SELECT COUNT(*) FROM WPT_NodeGroup WHERE NodeGroupID = @id", ("id", id)));
         Assert.Equal(0L, WebClient.Scalar("SELECT COUNT(*) FROM WPT_NodeGroupDetails WHERE NodeGroupID = @id", ("id", id)));
         Clean();
@@ -173,7 +171,7 @@ public class ConfigurationTests
         using var web = new WebClient();
         var group = await AddGroup(web, "Cfg Alarm");
         await web.Get(AlarmPage);
-        await Send(web, "Alarms1$btnAdd", new() { [web.FindName("ddlNodeGroup")] = group.ToString(), [web.FindName("ddlAlarmType")] = "4", [web.FindName("ddlUserGroup")] = "1" });
+        await web.Post("Alarms1$btnAdd", new() { [web.FindName("ddlNodeGroup")] = group.ToString(), [web.FindName("ddlAlarmType")] = "4", [web.FindName("ddlUserGroup")] = "1" });
         Assert.Contains("Successfully Added/Updated.", web.Html);
         var link = WebClient.Query("SELECT ID, AlarmTypeID, UserGroupID FROM WPT_AlarmGroup WHERE NodeGroupID = @g", ("g", group)).Rows;
         Assert.Equal((1, 4, 1), (link.Count, (int)link[0][1], (int)link[0][2]));
@@ -181,11 +179,11 @@ public class ConfigurationTests
         await Select(web, "gvAlarmDetails", ">Cfg Alarm<");
         Assert.Equal((group.ToString(), "4", "1", link[0][0].ToString(), "Update"),
             (web.Value("ddlNodeGroup"), web.Value("ddlAlarmType"), web.Value("ddlUserGroup"), web.Value("hdnAlarmID"), web.Value("Alarms1_btnAdd")));
-        await Send(web, "Alarms1$btnAdd", new() { [web.FindName("ddlAlarmType")] = "2" });
+        await web.Post("Alarms1$btnAdd", new() { [web.FindName("ddlAlarmType")] = "2" });
         Assert.Equal(2, WebClient.Scalar("SELECT AlarmTypeID FROM WPT_AlarmGroup WHERE ID = @id AND NodeGroupID = @g", ("id", link[0][0]), ("g", group)));
         Assert.Equal(("Add", "0"), (web.Value("Alarms1_btnAdd"), web.Value("hdnAlarmID")));
 
-        await Send(web, DeleteButton(Row(web, "gvAlarmDetails", ">Cfg Alarm<").Html));
+        await web.Post(DeleteButton(Row(web, "gvAlarmDetails", ">Cfg Alarm<").Html));
         Assert.Equal(0L, WebClient.Scalar("SELECT COUNT(*) FROM WPT_AlarmGroup WHERE NodeGroupID = @g", ("g", group)));
         Clean();
     }
@@ -197,13 +195,13 @@ public class ConfigurationTests
         using var web = new WebClient();
         await web.Get(Page);
         var groups = WebClient.Scalar("SELECT COUNT(*) FROM WPT_NodeGroup");
-        await Send(web, "NodeGroup1$btnAdd", new() { [web.FindName("txtGroupName")] = "  ", [web.FindName("txtDescription")] = "Cfg Blank" });
+        await web.Post("NodeGroup1$btnAdd", new() { [web.FindName("txtGroupName")] = "  ", [web.FindName("txtDescription")] = "Cfg Blank" });
         Assert.Equal("Failed to Add/Update.Group Name is required.", web.Text("NodeGroup1_objWPT_DisplayMessage_lblMessage"));
         Assert.Equal(groups, WebClient.Scalar("SELECT COUNT(*) FROM WPT_NodeGroup"));
 
         var group = await AddGroup(web, "Cfg NoUser");
         await web.Get(AlarmPage);
-        await Send(web, "Alarms1$btnAdd", new() { [web.FindName("ddlNodeGroup")] = group.ToString(), [web.FindName("ddlUserGroup")] = "" });
+        await web.Post("Alarms1$btnAdd", new() { [web.FindName("ddlNodeGroup")] = group.ToString(), [web.FindName("ddlUserGroup")] = "" });
         Assert.Equal("Failed to Add/Update.Invalid User group.", web.Text("lblMessage"));
         Assert.Equal(0L, WebClient.Scalar("SELECT COUNT(*) FROM WPT_AlarmGroup WHERE NodeGroupID = @g", ("g", group)));
         Clean();
@@ -226,7 +224,8 @@ public class ConfigurationSecurityLevelTests
     {
         for (var tries = 0; ; tries++)
         {
-            var web = new WebClient { ThrowOnError = false };
+            // A request caught in the restart may never be answered: each try gets a short timeout.
+            var web = new WebClient(20) { ThrowOnError = false };
             try
             {
                 var html = await web.Get(Page);
@@ -236,7 +235,7 @@ public class ConfigurationSecurityLevelTests
                     return web;
                 }
             }
-            catch (HttpRequestException) { }
+            catch (Exception exception) when (exception is HttpRequestException or TaskCanceledException) { }
             web.Dispose();
             Assert.True(tries < 60, "the site did not restart with the security level");
             await Task.Delay(1000);
@@ -252,7 +251,7 @@ public class ConfigurationSecurityLevelTests
         var group = await AddGroup(nodes, "Cfg Guarded");
         await AddNode(nodes, "4004", "Cfg Guarded");
         await alarms.Get(AlarmPage);
-        await Send(alarms, "Alarms1$btnAdd", new() { [alarms.FindName("ddlNodeGroup")] = group.ToString(), [alarms.FindName("ddlUserGroup")] = "1" });
+        await alarms.Post("Alarms1$btnAdd", new() { [alarms.FindName("ddlNodeGroup")] = group.ToString(), [alarms.FindName("ddlUserGroup")] = "1" });
         var link = Convert.ToInt32(WebClient.Scalar("SELECT ID FROM WPT_AlarmGroup WHERE NodeGroupID = @g", ("g", group)));
         // Pages rendered at level 9 with their delete buttons; the restart ends their sessions, so posting them
         // back later replays a privileged form in a new level-1 session (event validation would refuse a made-up one).
@@ -265,9 +264,9 @@ public class ConfigurationSecurityLevelTests
         {
             File.WriteAllText(path, original.Replace("<add key=\"SecurityLevel\" value=\"9\"/>", "<add key=\"SecurityLevel\" value=\"1\"/>"));
             (await SessionWithDelete(false)).Dispose();
-            await Send(nodes, DeleteButton(Row(nodes, "gvNodes", ">4004<").Html));
-            await Send(nodes, DeleteButton(Row(nodes, "gvNodeGroup", ">Cfg Guarded<").Html));
-            await Send(alarms, DeleteButton(Row(alarms, "gvAlarmDetails", ">Cfg Guarded<").Html));
+            await nodes.Post(DeleteButton(Row(nodes, "gvNodes", ">4004<").Html));
+            await nodes.Post(DeleteButton(Row(nodes, "gvNodeGroup", ">Cfg Guarded<").Html));
+            await alarms.Post(DeleteButton(Row(alarms, "gvAlarmDetails", ">Cfg Guarded<").Html));
 
             Assert.Equal(1L, WebClient.Scalar("SELECT COUNT(*) FROM WPT_Nodes WHERE ID = 16388"));
             Assert.Equal(1L, WebClient.Scalar("SELECT COUNT(*) FROM WPT_NodeGroup WHERE NodeGroupID = @g", ("g", group)));

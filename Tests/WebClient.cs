@@ -18,10 +18,10 @@ public class WebClient : IDisposable
     readonly HttpClient http;
     const string Attrs = @"(?:[^>""']|""[^""]*""|'[^']*')*"; // a tag's attributes (Mono leaves '>' unescaped in values)
 
-    public WebClient()
+    public WebClient(int timeoutSeconds = 120)
     {
         var handler = new HttpClientHandler { CookieContainer = Cookies, UseCookies = true, AllowAutoRedirect = true };
-        http = new HttpClient(handler) { BaseAddress = new Uri("http://127.0.0.1:8080/"), Timeout = TimeSpan.FromSeconds(120) };
+        http = new HttpClient(handler) { BaseAddress = new Uri("http://127.0.0.1:8080/"), Timeout = TimeSpan.FromSeconds(timeoutSeconds) };
     }
 
     public CookieContainer Cookies { get; } = new();
