@@ -145,12 +145,13 @@ public class CommandTests
             using var web = await Open("6");
             Assert.Equal("No pending event", web.Text("lblIsDREventPending"));
             Assert.Equal("2", web.Value("txtModDeltaValue"));
-            await web.Post("btnSave", new() { [web.FindName("txtDRASHost")] = "dr.example", [web.FindName("txtUsername")] = "drUser", [web.FindName("txtPassword")] = "secret", [web.FindName("txtHighDeltaValue")] = "3" });
+            await web.Post("btnSave", new() { [web.FindName("txtDRASHost")] = "dr.example", [web.FindName("txtUsername")] = "drUser", [web.FindName("txtPassword")] = "secret", [web.FindName("txtHighDeltaValue")] = "3", [web.FindName("rbtnYes")] = "rbtnYes" });
             Assert.Equal("1|2|3|drUser|secret|dr.example", string.Join("|", WebClient.Query("SELECT SetTempOption, Delta1, Delta2, DRAPWSUsername, DRAPWSPassword, DRAPHost FROM WPT_IxteDorSettings").Rows[0].ItemArray));
 
             await web.Get("wpt_commands.aspx");
             await web.PostBack(Menu, "6");
             Assert.Equal("dr.example", web.Value("txtDRASHost"));
+            Assert.Equal((true, false), (web.Checked("rbtnYes"), web.Checked("rbtnNo")));
             var option = web.FindName("rbtnFixedOption");
             await web.PostBack(option.Replace("SetTempOption", "rbtnFixedOption"), "", new() { [option] = "rbtnFixedOption" });
             await web.Post("btnSave", new() { [web.FindName("txtPrice1")] = "60", [web.FindName("txtPrice3")] = "65", [web.FindName("txtPrice5")] = "90" });

@@ -125,11 +125,14 @@ public class ConfigurationTests
     public async Task GroupIsSavedWithTwoMovedNodesThenUpdatedAndDeleted()
     {
         Clean();
-        using var web = new WebClient();
+        using var web = new WebClient(userAgent: WebClient.Browser);
         await web.Get(Page);
         await AddNode(web, "4002", "Cfg Two");
         await AddNode(web, "4003", "Cfg Three");
         await web.Get(Page);
+        // The node form's validators belong to its own Add, so the group steps pass with that form empty.
+        Assert.Equal(2, Regex.Matches(web.Html, @"RequiredFieldValidator\d\.validationGroup = ""Node""").Count);
+        Assert.Contains("true,false,false,&quot;Node&quot;)", web.Element("Repeater1_btnAdd").Tag);
         var id = int.Parse(web.Value("hdnNodeGroupID"));
         Assert.Equal(Convert.ToInt32(WebClient.Scalar("SELECT MAX(NodeGroupID) + 1 FROM WPT_NodeGroup")), id);
 
@@ -139,6 +142,7 @@ public class ConfigurationTests
         Assert.Contains(">Cfg Three<", web.Element("lstSelectedNodes").Inner);
         await web.Post("NodeGroup1$btnAdd", new() { [web.FindName("txtGroupName")] = "Cfg Group", [web.FindName("txtDescription")] = "First" });
         Assert.Contains("Successfully Updated.", web.Html);
+        Assert.Contains("display:none", web.Element("RequiredFieldValidator1").Tag);
         Assert.Equal("First", WebClient.Scalar("SELECT Description FROM WPT_NodeGroup WHERE NodeGroupID = @id AND NodeGroupName = 'Cfg Group'", ("id", id)));
         Assert.Equal("16386,16387", WebClient.Scalar("SELECT GROUP_CONCAT(NodeID ORDER BY NodeID) FROM WPT_NodeGroupDetails WHERE NodeGroupID = @id", ("id", id)));
 

@@ -59,6 +59,7 @@ public class NodeMonitorTests
     public async Task SelectingNodeOrGroupSetsHiddenFieldsAndMenuSwitchesViews()
     {
         Seed();
+        WebClient.Exec("INSERT INTO WPT_NodeGroup (NodeGroupID, NodeGroupName) VALUES (311, 'Empty Group')");
         using var web = new WebClient();
         await web.Get("wpt_nodemonitor.aspx");
         Assert.Equal(("GROUP", "ALL", "0"), (web.Value("hdnGroupType"), web.Value("hdnGroupName"), web.Value("hdnGroupValue")));
@@ -66,6 +67,8 @@ public class NodeMonitorTests
         await Select(web, "Lab East - (1001)");
         Assert.Equal(("NODE", "Lab East - (1001)", "4097", "YES"),
             (web.Value("hdnGroupType"), web.Value("hdnGroupName"), web.Value("hdnGroupValue"), web.Value("hdnTreeViewChange")));
+        await Select(web, "Empty Group");
+        Assert.Equal(("GROUP", "311"), (web.Value("hdnGroupType"), web.Value("hdnGroupValue")));
         await Select(web, "Set Group");
         Assert.Equal(("GROUP", "Set Group", "310"), (web.Value("hdnGroupType"), web.Value("hdnGroupName"), web.Value("hdnGroupValue")));
 
@@ -78,27 +81,20 @@ public class NodeMonitorTests
     }
 
     [Fact]
-    public async Task SearchSelectsNodeOfFirstGroupByHexIdOrName()
+    public async Task SearchSelectsNodeOfAnyGroupByHexIdOrName()
     {
+        // Group 310 comes after the seeded first group 1 in the tree.
         Seed();
-        WebClient.Exec("INSERT INTO WPT_NodeGroupDetails (NodeGroupID, NodeID) VALUES (1, 4098)");
-        try
-        {
-            using var web = new WebClient();
-            await web.Get("wpt_nodemonitor.aspx");
-            await web.Post("imgbtnSearch", new() { [web.FindName("txtSearch")] = "1002" });
-            Assert.Equal(("NODE", "4098", "Lab West - (1002)"), (web.Value("hdnGroupType"), web.Value("hdnGroupValue"), web.Value("hdnGroupName")));
-            await web.Post("imgbtnSearch", new() { [web.FindName("txtSearch")] = "lab wEST" });
-            Assert.Equal("4098", web.Value("hdnGroupValue"));
+        using var web = new WebClient();
+        await web.Get("wpt_nodemonitor.aspx");
+        await web.Post("imgbtnSearch", new() { [web.FindName("txtSearch")] = "1002" });
+        Assert.Equal(("NODE", "4098", "Lab West - (1002)"), (web.Value("hdnGroupType"), web.Value("hdnGroupValue"), web.Value("hdnGroupName")));
+        await web.Post("imgbtnSearch", new() { [web.FindName("txtSearch")] = "lab wEST" });
+        Assert.Equal("4098", web.Value("hdnGroupValue"));
 
-            await web.Post("imgbtnSearch", new() { [web.FindName("txtSearch")] = "zz-no-such-node" });
-            Assert.Equal("No matching Data Found", Alert(web));
-            Assert.Equal(("GROUP", "ALL", "0"), (web.Value("hdnGroupType"), web.Value("hdnGroupName"), web.Value("hdnGroupValue")));
-        }
-        finally
-        {
-            WebClient.Exec("DELETE FROM WPT_NodeGroupDetails WHERE NodeGroupID = 1 AND NodeID = 4098");
-        }
+        await web.Post("imgbtnSearch", new() { [web.FindName("txtSearch")] = "zz-no-such-node" });
+        Assert.Equal("No matching Data Found", Alert(web));
+        Assert.Equal(("GROUP", "ALL", "0"), (web.Value("hdnGroupType"), web.Value("hdnGroupName"), web.Value("hdnGroupValue")));
     }
 
     [Fact]

@@ -18,10 +18,14 @@ public class WebClient : IDisposable
     readonly HttpClient http;
     const string Attrs = @"(?:[^>""']|""[^""]*""|'[^']*')*"; // a tag's attributes (Mono leaves '>' unescaped in values)
 
-    public WebClient(int timeoutSeconds = 120)
+    /// <summary>A browser's User-Agent: only for it does Mono render the client-side validation script.</summary>
+    public const string Browser = "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/156.0 Safari/537.36";
+
+    public WebClient(int timeoutSeconds = 120, string userAgent = null)
     {
         var handler = new HttpClientHandler { CookieContainer = Cookies, UseCookies = true, AllowAutoRedirect = true };
         http = new HttpClient(handler) { BaseAddress = new Uri("http://127.0.0.1:8080/"), Timeout = TimeSpan.FromSeconds(timeoutSeconds) };
+        if (userAgent != null) http.DefaultRequestHeaders.UserAgent.ParseAdd(userAgent);
     }
 
     public CookieContainer Cookies { get; } = new();

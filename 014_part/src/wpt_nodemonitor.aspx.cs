@@ -123,8 +123,8 @@ public class TreeViewPage : System.Web.UI.Page, System.Web.SessionState.IRequire
 
     protected void TreeView1_SelectedNodeChanged(object sender, EventArgs e)
     {
-        // A tree node with children is sent on as a group, and any other node as a single node.
-        if (TreeView1.SelectedNode.ChildNodes.Count > 0)
+        // The tree's roots are the groups, sent on as a group even when empty; any other node is a single node.
+        if (TreeView1.SelectedNode.Depth == 0)
         {
             hdnGroupType.Value = "GROUP";
         }
@@ -149,11 +149,11 @@ public class TreeViewPage : System.Web.UI.Page, System.Web.SessionState.IRequire
         int nodeid = 0;
         string Name = "";
 
-        // Searches only the children of the first root group, so nodes under other groups are not
-        // matched here.
-        for (int i = 0; i < tv.Nodes[0].ChildNodes.Count; i++)
+        // Searches the nodes of every group in the tree, and stops at the first match.
+        foreach (TreeNode objgroupNode in tv.Nodes)
+        for (int i = 0; i < objgroupNode.ChildNodes.Count && nodeid == 0; i++)
         {
-            TreeNode objchildNode = tv.Nodes[0].ChildNodes[i];
+            TreeNode objchildNode = objgroupNode.ChildNodes[i];
 
             // A node matches when its decimal ID equals the search text read as hex, or when its
             // display text contains the search text in any case.

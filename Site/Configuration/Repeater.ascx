@@ -10,7 +10,7 @@
         <td><asp:Label ID="Label2" runat="server" Text="Node Name" /></td>
         <td>
             <asp:TextBox ID="txtNodeName" runat="server" MaxLength="100" />
-            <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtNodeName" ErrorMessage="Node Name is required." Display="Dynamic" />
+            <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtNodeName" ErrorMessage="Node Name is required." Display="Dynamic" ValidationGroup="Node" />
         </td>
     </tr>
     <tr>
@@ -21,7 +21,7 @@
         <td><asp:Label ID="Label6" runat="server" Text="BACnet ID" /></td>
         <td>
             <asp:TextBox ID="txtBacnetID" runat="server" MaxLength="20" />
-            <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtBacnetID" ErrorMessage="BACnet ID is required." Display="Dynamic" />
+            <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtBacnetID" ErrorMessage="BACnet ID is required." Display="Dynamic" ValidationGroup="Node" />
         </td>
     </tr>
     <tr>
@@ -33,7 +33,7 @@
     </tr>
     <tr>
         <td colspan="2">
-            <asp:Button ID="btnAdd" runat="server" Text="Add" OnClick="btnAdd_Click" />
+            <asp:Button ID="btnAdd" runat="server" Text="Add" ValidationGroup="Node" OnClick="btnAdd_Click" />
             <asp:Button ID="btnCancel" runat="server" Text="Cancel" CausesValidation="false" OnClick="btnCancel_Click" />
         </td>
     </tr>
