@@ -133,6 +133,7 @@ http {
   uwsgi_temp_path $RUN/nginx/uwsgi;
   scgi_temp_path $RUN/nginx/scgi;
   client_max_body_size 20m;
+  charset utf-8;
   server {
     listen 127.0.0.1:8080;
     location / {

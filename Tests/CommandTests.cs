@@ -145,6 +145,7 @@ public class CommandTests
             using var web = await Open("6");
             Assert.Equal("No pending event", web.Text("lblIsDREventPending"));
             Assert.Equal("2", web.Value("txtModDeltaValue"));
+            Assert.Equal((false, true), (web.Checked("rbtnYes"), web.Checked("rbtnNo")));
             await web.Post("btnSave", new() { [web.FindName("txtDRASHost")] = "dr.example", [web.FindName("txtUsername")] = "drUser", [web.FindName("txtPassword")] = "secret", [web.FindName("txtHighDeltaValue")] = "3", [web.FindName("rbtnYes")] = "rbtnYes" });
             Assert.Equal("1|2|3|drUser|secret|dr.example", string.Join("|", WebClient.Query("SELECT SetTempOption, Delta1, Delta2, DRAPWSUsername, DRAPWSPassword, DRAPHost FROM WPT_IxteDorSettings").Rows[0].ItemArray));
 

@@ -171,6 +171,7 @@ public class GroupInfoSetupTests
             await web.Get("setup.aspx");
             Assert.Equal("Report: WPT_RptNetworkDetails.rpt Server: 127.0.0.1; Database: WPT", web.Text("CrystalReportViewer1"));
             Assert.Equal("°F", web.Value("TempDisplay_DropDownList"));
+            Assert.Equal("text/html; charset=utf-8", web.LastContentType);
 
             await SetUnit(web, "°C");
             Assert.Equal("°C", web.Value("TempDisplay_DropDownList"));

@@ -362,6 +362,7 @@ public class Commands_IxteDorSettings : System.Web.UI.UserControl
             if (!dr.IsNull("UserParticipationFlag") && bool.Parse(dr["UserParticipationFlag"].ToString()))
             {
                 rbtnYes.Checked = true;
+                rbtnNo.Checked = false;
             }
             else
             {

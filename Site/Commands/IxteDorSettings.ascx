@@ -64,7 +64,7 @@
         <td><asp:Label ID="Label11" runat="server" Text="Participate in DR events" /></td>
         <td>
             <asp:RadioButton ID="rbtnYes" runat="server" GroupName="Participation" Text="Yes" />
-            <asp:RadioButton ID="rbtnNo" runat="server" GroupName="Participation" Text="No" />
+            <asp:RadioButton ID="rbtnNo" runat="server" GroupName="Participation" Text="No" Checked="true" />
         </td>
     </tr>
 </table>
