@@ -91,6 +91,25 @@ public class CommandTests
 
         var rows = WebClient.Query("SELECT NodeID, Value1, Value2 FROM WPT_BackChannelCommands WHERE NodeID BETWEEN 12289 AND 12543 AND CommandTypeID = 2 ORDER BY NodeID");
         Assert.Equal(new[] { "12290|58|82", "12291|58|82" }, rows.Rows.Cast<System.Data.DataRow>().Select(r => string.Join("|", r.ItemArray)));
+
+        // With no nodes, Go on the empty node list does nothing, though the hidden group list has a value.
+        WebClient.Exec("DROP TABLE IF EXISTS WPT_Nodes_Held");
+        WebClient.Exec("CREATE TABLE WPT_Nodes_Held AS SELECT * FROM WPT_Nodes");
+        try
+        {
+            WebClient.Exec("DELETE FROM WPT_Nodes");
+            using var empty = await Open("1");
+            group = empty.FindName("rbNodeGroup");
+            await empty.PostBack(group.Replace("NodeOrGroup", "rbNodeGroup"), "", new() { [group] = "rbNodeGroup" });
+            await empty.PostBack(group.Replace("NodeOrGroup", "rbNode"), "", new() { [group] = "rbNode" });
+            await empty.Post("btnGo");
+            Assert.Equal("", empty.Value("ddlNode") ?? "");
+        }
+        finally
+        {
+            WebClient.Exec("INSERT INTO WPT_Nodes SELECT * FROM WPT_Nodes_Held");
+            WebClient.Exec("DROP TABLE WPT_Nodes_Held");
+        }
     }
 
     [Fact]
@@ -113,6 +132,18 @@ public class CommandTests
         await web.Post("btnGo", new() { [web.FindName("ddlNode")] = "12294" });
         await web.Post("btnCalculateOffset", new() { [web.FindName("txtControlPressure")] = "10" });
         Assert.Equal("No readings found for node 3006.", web.Text("lblMessage"));
+
+        // A recent offset command warns on Go. In °C (this session only) both offsets are converted: 3 °F shows as 2, 2 °F as 1.
+        WebClient.Exec("INSERT INTO WPT_BackChannelCommands (NodeID, CommandTypeID, Value1, CreatedBy) VALUES (12293, 3, 3, 'cmdtest')");
+        using var other = new WebClient();
+        try { await GroupInfoSetupTests.SetUnit(web, "°C"); }
+        finally { await GroupInfoSetupTests.SetUnit(other, "°F"); }
+        await web.Get("wpt_commands.aspx");
+        await web.PostBack(Menu, "2");
+        await web.Post("btnGo", new() { [web.FindName("ddlNode")] = "12293" });
+        Assert.Equal("Six months of data is needed to perform an accurate calibration", web.Text("lblMessage"));
+        await web.Post("btnCalculateOffset", new() { [web.FindName("txtControlPressure")] = "10" });
+        Assert.Equal(("2", "1"), (web.Text("lblCurrentOffsetTemp"), web.Value("txtCalcOffset")));
     }
 
     [Fact]
@@ -176,10 +207,15 @@ public class CommandTests
         Seed((0x3008, "Raw Probe"));
         WebClient.Exec("INSERT INTO WPT_NodeData (NodeID, AmbientTemp, SetTemp, CreatedTime) VALUES (12296, 71.5, 70, NOW())");
         using var web = await Open("7");
+        // The answer waits for the whole log, though a table lock holds the query back for four seconds.
+        using var db = WebClient.Db();
+        new MySqlConnector.MySqlCommand("LOCK TABLES WPT_NodeData WRITE", db).ExecuteNonQuery();
+        var unlock = Task.Delay(4000).ContinueWith(_ => new MySqlConnector.MySqlCommand("UNLOCK TABLES", db).ExecuteNonQuery());
         await web.Post("btnGetRawData");
         var label = web.Text("lblRawdataResultPath");
         Assert.StartsWith("Rawdata Location : /", label);
         var log = File.ReadAllText(label["Rawdata Location : ".Length..]);
+        await unlock;
         Assert.Matches(@"\|\s*3008\s*\|\s*Raw Probe\s*\|\s*71\.50\s*\|\s*70\s*\|", log);
     }
 }

@@ -16,7 +16,7 @@ public class ConfigurationTests
         WebClient.Exec($"DELETE FROM WPT_NodeGroupDetails WHERE NodeGroupID IN ({groups}) OR NodeID BETWEEN 16385 AND 20479");
         WebClient.Exec("DELETE FROM WPT_NodeGroup WHERE NodeGroupName LIKE 'Cfg %'");
         WebClient.Exec("DELETE FROM WPT_NodeData WHERE NodeID BETWEEN 16385 AND 20479");
-        WebClient.Exec("DELETE FROM WPT_Nodes WHERE ID BETWEEN 16385 AND 20479");
+        WebClient.Exec("DELETE FROM WPT_Nodes WHERE ID BETWEEN 16385 AND 20479 OR NodeName LIKE 'Cfg %'");
     }
 
     /// <summary>The HTML of the grid row holding <paramref name="marker"/> and its index among the data rows.</summary>
@@ -67,6 +67,10 @@ public class ConfigurationTests
         await web.Get(Page);
         Assert.Equal(hex.EndsWith('0') ? (next + 1).ToString("X4") : hex, web.Value("txtNodeID"));
         Assert.Equal(next.ToString(), web.Value("txtBacnetID"));
+        // An ID box left empty gets the suggested ID; the name and location typed are kept.
+        await AddNode(web, "", "Cfg Blank", "Hall");
+        Assert.Contains("Successfully Updated.", web.Html);
+        Assert.Equal("Hall", WebClient.Scalar("SELECT Location FROM WPT_Nodes WHERE NodeName = 'Cfg Blank'"));
 
         await web.Post("Repeater1$btnAdd", new()
         {

@@ -156,7 +156,7 @@ public class GroupInfoSetupTests
         }
     }
 
-    static async Task SetUnit(WebClient web, string unit)
+    internal static async Task SetUnit(WebClient web, string unit)
     {
         await web.Get("setup.aspx");
         await web.Post("Update_Button", new() { [web.FindName("TempDisplay_DropDownList")] = unit });

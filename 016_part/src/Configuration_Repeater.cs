@@ -58,10 +58,14 @@ public class Configuration_Repeater : System.Web.UI.UserControl
     protected void Page_Load(object sender, EventArgs e)
     {
         // A fresh ID is suggested on first load and whenever the ID box has been left empty, so
-        // the form is never posted without an ID.
+        // the form is never posted without an ID. The name and location typed are kept.
         if (!IsPostBack || txtNodeID.Text == "")
         {
+            string strNodeName = txtNodeName.Text;
+            string strLocation = txtLocation.Text;
             GetNextNodeID();
+            txtNodeName.Text = strNodeName;
+            txtLocation.Text = strLocation;
         }
     }
 

@@ -508,8 +508,8 @@ public class WPT_Graph : System.Web.UI.UserControl
             if (dataTable.Rows.Count > 0)
             {
                 DateTime dtSt_d, dtE_d;
-                DateTime.TryParse(dataTable.Rows[0].ItemArray[3].ToString(), out dtSt_d);
-                DateTime.TryParse(dataTable.Rows[dataTable.Rows.Count - 1].ItemArray[3].ToString(), out dtE_d);
+                DateTime.TryParse(dataTable.Rows[0]["CreatedTime"].ToString(), out dtSt_d);
+                DateTime.TryParse(dataTable.Rows[dataTable.Rows.Count - 1]["CreatedTime"].ToString(), out dtE_d);
 
                 //----------------------------------------------------------------Handle Multi - series axis
                 if (txtNodeIDs.Text.Split(',').Count() > 1)

@@ -69,7 +69,7 @@ public class Commands_RawDataQuery : System.Web.UI.UserControl
             // quoted arguments early.
             string[] command = new string[] { 
             string.Format(@"sqlcmd -U WPTUser -P PASSWORD_PLACEHOLDER -S . -i ""RawDataQuery\{0}.SQL"" -o ""{1}""", RawdataFileName.Replace("\"", ""), LogPath.Replace("\"", "")),
-            "taskKill /F /IM CMD.exe" };
+            "exit" };
 
             ProcessStartInfo start = new ProcessStartInfo("cmd.exe");
             start.UseShellExecute = false;
@@ -85,16 +85,15 @@ public class Commands_RawDataQuery : System.Web.UI.UserControl
             sw.WriteLine(command[0]);
             sw.WriteLine(command[1]);
             sw.Close();
+            // The shell ends after sqlcmd has written the whole log.
+            pro.WaitForExit();
             pro.Close();
             start = null;
-            // The wait is a fixed 3000 ms with no wait on the process, so a query that runs longer
-            // reports failure even if its log appears later.
-            Thread.Sleep(3000);
 
             System.IO.FileInfo[] fiChk = dirRawdata.GetFiles();
             hLink.Visible = false;
             // The check passes only when the first file listed is this run's log; the folder was
-            // emptied above, so any other name means sqlcmd wrote nothing within the wait.
+            // emptied above, so any other name means sqlcmd wrote nothing.
             if (fiChk.Length > 0 && fiChk[0].Name == sLogFile)
             {
                 objWPT_DisplayMessage.Message = "Successfully Done.";

@@ -121,8 +121,8 @@ public partial class Commands_CommandSettings : System.Web.UI.UserControl
 
     protected void btnGo_Click(object sender, EventArgs e)
     {
-        // only trigger the event proceedings if a selection has been made
-        if (this.ddlNode.SelectedValue != "" | this.ddlNodeGroup.SelectedValue != "")
+        // only trigger the event proceedings if a selection has been made in the visible list
+        if (this.ddlNode.Visible ? this.ddlNode.SelectedValue != "" : this.ddlNodeGroup.SelectedValue != "")
         {
             goEvent();
         }
@@ -138,8 +138,7 @@ public partial class Commands_CommandSettings : System.Web.UI.UserControl
             // Visible node selection 
             // (NodeGroupFlag has been set to false on RB1 check)
             this.blnNodeGroupFlag = false;
-            // Int32.Parse throws on an empty or non-numeric value, and this branch runs even when
-            // only the node group list had a value.
+            // btnGo_Click has checked that this list has a value.
             this.NodeID = Int32.Parse(this.ddlNode.SelectedValue);
         }
         else
@@ -147,8 +146,6 @@ public partial class Commands_CommandSettings : System.Web.UI.UserControl
             // Visible nodegroup selection 
             // NodeGroupFlag has been set to true on RB2 check
             this.blnNodeGroupFlag = true;
-            // Int32.Parse throws here too when the node group list is empty, because the entry
-            // check passes if either list has a value.
             this.NodeGroupID = Int32.Parse(this.ddlNodeGroup.SelectedValue);
         }
         

@@ -57,9 +57,10 @@ public class Commands_AutoCalibration : System.Web.UI.UserControl, IGoEvent
     {
         // With the flag false, only the node's current offset and time are loaded. No
         // recommendation is requested.
+        // An earlier message is hidden first, so a warning or error of this load stays shown.
+        objWPT_DisplayMessage.Visible = false;
         calculateSetpointOffset(false, 0);
         panelCmdTempOffset.Visible = true;
-        objWPT_DisplayMessage.Visible = false;
         // Inputs are cleared so that a value entered for an earlier node is not carried over.
         txtControlPressure.Text = "";
         txtCalcOffset.Text = "";
@@ -172,7 +173,7 @@ public class Commands_AutoCalibration : System.Web.UI.UserControl, IGoEvent
                     {
                         if (strCalculatedOffset != "")
                         {
-                            lblCurrentOffsetTemp.Text = Math.Round(int.Parse(strCalculatedOffset) / 1.8).ToString();
+                            txtCalcOffset.Text = Math.Round(int.Parse(strCalculatedOffset) / 1.8).ToString();
                         }
                     }
                     objWPT_DisplayMessage.Visible = false;
