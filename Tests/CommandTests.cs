@@ -190,7 +190,6 @@ public class CommandTests
             Assert.Equal("Failed to Update.Invalid Setpoint value. Fixed Setpoint value should be between 55 and 85", web.Text("lblMessage"));
             Assert.Equal(1, WebClient.Scalar("SELECT SetTempOption FROM WPT_IxteDorSettings"));
 
-            await web.PostBack(option.Replace("SetTempOption", "rbtnFixedOption"), "", new() { [option] = "rbtnFixedOption" });
             await web.Post("btnSave", new() { [web.FindName("txtPrice1")] = "60", [web.FindName("txtPrice3")] = "65", [web.FindName("txtPrice5")] = "70" });
             Assert.Equal("2|60|65|70|secret", string.Join("|", WebClient.Query("SELECT SetTempOption, Price1SetTemp, Price3SetTemp, Price5SetTemp, DRAPWSPassword FROM WPT_IxteDorSettings").Rows[0].ItemArray));
             Assert.True(web.Checked("rbtnFixedOption"));

@@ -74,6 +74,11 @@ public class ReportTests
         Assert.DoesNotContain("Office", web.Text("GridView1"));
         Assert.Equal("No alarms", web.Text("GridView2"));
         Assert.Contains("Lobby", web.Text("GridView3"));
+
+        // A date that cannot be read is refused with a message; the tables keep what they showed.
+        await web.Post("btnViewChart", Filter(web, "0", "3/10/2001", "tomorrow"));
+        Assert.Contains("alert('Invalid Date');", web.Html);
+        Assert.DoesNotContain("Office", web.Text("GridView1"));
     }
 
     [Fact]

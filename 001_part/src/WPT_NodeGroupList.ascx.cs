@@ -32,7 +32,7 @@ public partial class Common_WPT_NodeGroupList : System.Web.UI.UserControl
 
     public string NodeGroupName
     {
-        get { return ddlNodeGroup.Text; }
+        get { return ddlNodeGroup.SelectedItem == null ? "" : ddlNodeGroup.SelectedItem.Text; }
         // For a DropDownList, Text selects the item by value, not by display name.
         set { ddlNodeGroup.Text = value;}
     }
@@ -59,6 +59,6 @@ public partial class Common_WPT_NodeGroupList : System.Web.UI.UserControl
     {
         //Remember the selected NodeGroupID for the next time
         intNodeGroupID = int.Parse(ddlNodeGroup.SelectedValue);
-        strNodeGroupName = ddlNodeGroup.Text;
+        strNodeGroupName = ddlNodeGroup.SelectedItem.Text;
     }
 }

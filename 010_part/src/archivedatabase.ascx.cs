@@ -34,10 +34,8 @@ public class Commands_ArchiveDatabase : System.Web.UI.UserControl
             string strForDirectory = backupPath;
 
             string[] strDir = strForDirectory.Split(System.IO.Path.DirectorySeparatorChar);
-            // Only the first three separator-delimited parts are created, so the path needs at
-            // least three segments or indexing throws; a path like D:\Backups\Db\ creates
-            // D:\Backups\Db, and deeper levels are not created.
-            System.IO.Directory.CreateDirectory(strDir[0] + System.IO.Path.DirectorySeparatorChar + strDir[1] + System.IO.Path.DirectorySeparatorChar + strDir[2]); ;
+            // Every level of the path is created, e.g. D:\Backups\Db\Daily\.
+            System.IO.Directory.CreateDirectory(string.Join(System.IO.Path.DirectorySeparatorChar.ToString(), strDir));
             // The setting is joined directly to the file name, so it must end with a separator;
             // ToFileTime gives an 18-digit tick count, keeping names unique and sortable.
             backupPath = backupPath + DateTime.Now.ToFileTime().ToString() + ".bak";

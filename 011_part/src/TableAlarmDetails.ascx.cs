@@ -43,8 +43,8 @@ public partial class WPT_TableAlarmDetails : System.Web.UI.UserControl
         // Parameters are cleared before adding so repeated clicks do not add duplicate names.
         SqlDataSource2.SelectParameters.Clear();
         SqlDataSource2.SelectParameters.Add("p_NodeGroupID", System.TypeCode.Int32, nodeGroupID.ToString());
-        // The date text boxes are converted to DateTime when the query runs, so text that cannot
-        // be read as a date makes the select fail.
+        // The date text boxes are converted to DateTime when the query runs; btnViewChart_Click
+        // has checked that they can be read.
         SqlDataSource2.SelectParameters.Add("p_AlarmStartDate", System.TypeCode.DateTime, txtStartDate.Text);
         SqlDataSource2.SelectParameters.Add("p_AlarmEndDate", System.TypeCode.DateTime, txtEndDate.Text);
         // Session["TempUnitF"] must be set before this runs; if it is missing, ToString throws.
@@ -84,7 +84,16 @@ public partial class WPT_TableAlarmDetails : System.Web.UI.UserControl
     //
     protected void btnViewChart_Click(object sender, EventArgs e)
     {
-        populateGridView();
+        DateTime dtDate;
+        // A date that cannot be read would make the select fail; an empty one finds no rows.
+        if ((txtStartDate.Text == "" || DateTime.TryParse(txtStartDate.Text, out dtDate)) && (txtEndDate.Text == "" || DateTime.TryParse(txtEndDate.Text, out dtDate)))
+        {
+            populateGridView();
+        }
+        else
+        {
+            new WPT_Common().DisplayMessageBox(this.Page, "Invalid Date");
+        }
     }
 
     //==========================================================================================

@@ -16,7 +16,7 @@ public partial class Commands_SetpointLimits : System.Web.UI.UserControl, IGoEve
     protected void Page_PreRender(object sender, EventArgs e)
     {
         // The pending-command confirmation is only added for a single node. Group updates never
-        // prompt.
+        // prompt, so a confirm left from a node is removed.
         if (!CommandSettings1.NodeGroupFlag)
         {
             int intNodeID = CommandSettings1.NodeID;
@@ -32,6 +32,10 @@ public partial class Commands_SetpointLimits : System.Web.UI.UserControl, IGoEve
                 // command must be removed.
                 btnUpdate.Attributes.Clear();
             }
+        }
+        else
+        {
+            btnUpdate.Attributes.Clear();
         }
         if (Session["TempUnitF"] == "0")
         {

@@ -299,7 +299,7 @@ public class Configuration_Repeater : System.Web.UI.UserControl
             NodeID = lblNodeID.Text;
             txtNodeID.Text = NodeID;
         }
-        txtNodeName.Text = NodeName;
+        txtNodeName.Text = HttpUtility.HtmlDecode(NodeName);
 
         // GridView renders an empty cell as "&nbsp;". Without this, the entity text would be
         // copied into the text boxes and saved back.
@@ -317,7 +317,7 @@ public class Configuration_Repeater : System.Web.UI.UserControl
         }
 
 
-        txtLocation.Text = Location;
+        txtLocation.Text = HttpUtility.HtmlDecode(Location);
         txtBacnetID.Text = BacnetID;
         txtOffsetValue.Text = OffsetValue;
         btnAdd.Text = "Update";

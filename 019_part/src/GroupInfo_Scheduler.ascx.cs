@@ -150,7 +150,7 @@ public partial class GroupInfo_Scheduler : System.Web.UI.UserControl
             // profile type 4 is saved with its date.
             objBusinessLayer.SpecialDayFlag = true;
 
-            if (txtSpecialDay.Text.Trim() != "" && txtSpecialDayRemarks.Text != "" && DateTime.TryParse(txtSpecialDay.Text, out dtUpdate))
+            if (txtSpecialDay.Text.Trim() != "" && txtSpecialDayRemarks.Text.Trim() != "" && DateTime.TryParse(txtSpecialDay.Text, out dtUpdate))
             {
                 objBusinessLayer.SpecialDay = dtUpdate;
                 blnStatus = objBusinessLayer.UpdateProfile(hdnProfileID.Value, txtSpecialDayRemarks.Text, 4, getNodeGroupID(), dtSetPointTime, strSetPointTemperature, Session["UserID"].ToString());
@@ -360,6 +360,12 @@ public partial class GroupInfo_Scheduler : System.Web.UI.UserControl
                     objWPT_DisplayMessage.Message = "Successfully Updated.";
                     objWPT_DisplayMessage.DisplayMessageBox();
                     objWPT_DisplayMessage.Visible = false;
+                }
+                else
+                {
+                    objWPT_DisplayMessage.Message = "Failed to Update." + strErrorMessage;
+                    objWPT_DisplayMessage.DisplayError();
+                    objWPT_DisplayMessage.Visible = true;
                 }
             }
             else

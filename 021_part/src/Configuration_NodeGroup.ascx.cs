@@ -170,6 +170,7 @@ using System.Data.SqlClient ;
             {
                 if (lstSelectedNodes.Items[i].Selected)
                 {
+                    lstAvailableNodes.Items.Add(lstSelectedNodes.Items[i]);
                     lstSelectedNodes.Items.Remove(lstSelectedNodes.Items[i]);
 
                 }
@@ -183,8 +184,8 @@ using System.Data.SqlClient ;
             // must be listed in the grid's DataKeyNames.
             int iNodeGroupID = System.Convert.ToInt32(gvNodeGroup.DataKeys[row.RowIndex]["Node Group ID"].ToString());
             // Name and description are read by position as the last two cells of the row, so the
-            // grid's column order must keep them there.
-            string strName = gvNodeGroup.SelectedRow.Cells[iColCount - 2].Text;
+            // grid's column order must keep them there. The cells hold HTML-encoded text.
+            string strName = HttpUtility.HtmlDecode(gvNodeGroup.SelectedRow.Cells[iColCount - 2].Text);
             string strDescription = gvNodeGroup.SelectedRow.Cells[iColCount - 1].Text;
             hdnNodeGroupID.Value = iNodeGroupID.ToString();
             txtGroupName.Text = strName;
@@ -194,7 +195,7 @@ using System.Data.SqlClient ;
             {
                 strDescription = "";
                 }
-            txtDescription.Text = strDescription;
+            txtDescription.Text = HttpUtility.HtmlDecode(strDescription);
             sqlDSSelectedNodes.SelectCommand = string.Format("SELECT ID, NodeName FROM WPT_Nodes WHERE (ID IN (SELECT NodeID FROM WPT_NodeGroupDetails WHERE NodeGroupID={0}))", iNodeGroupID);
                 lstSelectedNodes.DataBind();
             btnAdd.Text = "Update";

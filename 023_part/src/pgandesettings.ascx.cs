@@ -266,6 +266,8 @@ public class Commands_IxteDorSettings : System.Web.UI.UserControl
             objWPT_DisplayMessage.Message = "Failed to Update." + errorMsg;
             objWPT_DisplayMessage.DisplayError();
             objWPT_DisplayMessage.Visible = true;
+            // The values typed stay in the form beside the error: PreRender does not reload the stored ones.
+            isRadioBtnChange = true;
         }
     }
 

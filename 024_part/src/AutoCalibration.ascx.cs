@@ -31,6 +31,8 @@ public class Commands_AutoCalibration : System.Web.UI.UserControl, IGoEvent
 
     protected void Page_PreRender(object sender, EventArgs e)
     {
+        // Attributes persist across postbacks, so a confirm left from an earlier node is removed.
+        btnSetOffset.Attributes.Remove("onclick");
         if (!CommandSettings1.NodeGroupFlag)
         {
             int nodeId = CommandSettings1.NodeID;
