@@ -19,9 +19,9 @@ public class CommandTests
     }
 
     /// <summary>Opens the Commands page on the view of the menu item and, for a node selector, goes to the node.</summary>
-    static async Task<WebClient> Open(string view, int node = 0)
+    static async Task<WebClient> Open(string view, int node = 0, WebClient web = null)
     {
-        var web = new WebClient();
+        web ??= new WebClient();
         await web.Get("wpt_commands.aspx");
         await web.PostBack(Menu, view);
         if (node != 0) await web.Post("btnGo", new() { [web.FindName("ddlNode")] = node.ToString() });
@@ -138,9 +138,7 @@ public class CommandTests
         using var other = new WebClient();
         try { await GroupInfoSetupTests.SetUnit(web, "°C"); }
         finally { await GroupInfoSetupTests.SetUnit(other, "°F"); }
-        await web.Get("wpt_commands.aspx");
-        await web.PostBack(Menu, "2");
-        await web.Post("btnGo", new() { [web.FindName("ddlNode")] = "12293" });
+        await Open("2", 0x3005, web);
         Assert.Equal("Six months of data is needed to perform an accurate calibration", web.Text("lblMessage"));
         await web.Post("btnCalculateOffset", new() { [web.FindName("txtControlPressure")] = "10" });
         Assert.Equal(("2", "1"), (web.Text("lblCurrentOffsetTemp"), web.Value("txtCalcOffset")));

@@ -61,12 +61,8 @@ public partial class WPT_RptOccOverrideAlarm : System.Web.UI.UserControl
             connectionInfo.DatabaseName = scsb.InitialCatalog;
             connectionInfo.UserID = scsb.UserID;
             connectionInfo.Password = scsb.Password;
-            // A report built earlier on this request is released before it is replaced.
-            if (rptDoc != null && rptDoc.IsLoaded == true)
-            {
-                rptDoc.Close();
-                rptDoc.Dispose();
-            }
+            // A report built earlier on this request is released, as at unload, before it is replaced.
+            Page_UnLoad(this, EventArgs.Empty);
             rptDoc = new ReportDocument();
             // A temp copy is opened so that concurrent requests do not share the .rpt file, which
             // is why Page_UnLoad must close and dispose it.

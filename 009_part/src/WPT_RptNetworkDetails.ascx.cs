@@ -101,12 +101,8 @@ public class WPT_RptNetworkDetails : System.Web.UI.UserControl
             myconnectionInfo.Password = mybuilder.Password;
 
 
-            // A report built earlier on this request is released before it is replaced.
-            if (rptDoc != null && rptDoc.IsLoaded == true)
-            {
-                rptDoc.Close();
-                rptDoc.Dispose();
-            }
+            // A report built earlier on this request is released, as at unload, before it is replaced.
+            Page_UnLoad(this, EventArgs.Empty);
             rptDoc = new ReportDocument();
 
             // The report opens from a temporary copy of the .rpt file rather than the file itself.

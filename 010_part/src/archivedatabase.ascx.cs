@@ -33,9 +33,8 @@ public class Commands_ArchiveDatabase : System.Web.UI.UserControl
             String backupPath = ConfigurationManager.AppSettings["BackupPath"].ToString();
             string strForDirectory = backupPath;
 
-            string[] strDir = strForDirectory.Split(System.IO.Path.DirectorySeparatorChar);
             // Every level of the path is created, e.g. D:\Backups\Db\Daily\.
-            System.IO.Directory.CreateDirectory(string.Join(System.IO.Path.DirectorySeparatorChar.ToString(), strDir));
+            System.IO.Directory.CreateDirectory(strForDirectory);
             // The setting is joined directly to the file name, so it must end with a separator;
             // ToFileTime gives an 18-digit tick count, keeping names unique and sortable.
             backupPath = backupPath + DateTime.Now.ToFileTime().ToString() + ".bak";

@@ -57,10 +57,10 @@ public class Commands_AutoCalibration : System.Web.UI.UserControl, IGoEvent
 
     public void btnGoClick()
     {
-        // With the flag false, only the node's current offset and time are loaded. No
-        // recommendation is requested.
         // An earlier message is hidden first, so a warning or error of this load stays shown.
         objWPT_DisplayMessage.Visible = false;
+        // With the flag false, only the node's current offset and time are loaded. No
+        // recommendation is requested.
         calculateSetpointOffset(false, 0);
         panelCmdTempOffset.Visible = true;
         // Inputs are cleared so that a value entered for an earlier node is not carried over.
