@@ -195,16 +195,16 @@ public class DBComponents
         }
     }
 
-    public DataTable GetIxteDorSettings()
+    public DataTable GetPGandESettings()
     {
-        return GetDataTable("SELECT * FROM WPT_IxteDorSettings WHERE ID = 1");
+        return GetDataTable("SELECT * FROM WPT_PGandESettings WHERE ID = 1");
     }
 
-    public bool AddIxteDorSettings(int intSetTempOption, int intDelta1, int intDelta2, int intPrice1SetTemp, int intPrice3SetTemp, int intPrice5SetTemp,
+    public bool AddPGandESettings(int intSetTempOption, int intDelta1, int intDelta2, int intPrice1SetTemp, int intPrice3SetTemp, int intPrice5SetTemp,
         string strUsername, string strPassword, string strHost, int intUserParticipation, ref string strErrorMessage)
     {
         ExecuteNonQuery(
-            "INSERT INTO WPT_IxteDorSettings (ID, SetTempOption, Delta1, Delta2, Price1SetTemp, Price3SetTemp, Price5SetTemp, DRAPWSUsername, DRAPWSPassword, DRAPHost, UserParticipationFlag) " +
+            "INSERT INTO WPT_PGandESettings (ID, SetTempOption, Delta1, Delta2, Price1SetTemp, Price3SetTemp, Price5SetTemp, DRAPWSUsername, DRAPWSPassword, DRAPHost, UserParticipationFlag) " +
             "VALUES (1, @Option, @Delta1, @Delta2, @Price1, @Price3, @Price5, @Username, @Password, @Host, @Participation) " +
             "ON DUPLICATE KEY UPDATE SetTempOption = @Option, Delta1 = @Delta1, Delta2 = @Delta2, Price1SetTemp = @Price1, Price3SetTemp = @Price3, Price5SetTemp = @Price5, " +
             "DRAPWSUsername = @Username, DRAPWSPassword = @Password, DRAPHost = @Host, UserParticipationFlag = @Participation",

@@ -21,7 +21,7 @@ public partial class WPTCommands : System.Web.UI.Page
     protected View View7;
     protected WPT_RptCmdDetails WPT_RptCmdDetails1;
     protected View View2;
-    protected Commands_IxteDorSettings IxteDorSettings1;
+    protected Commands_PGandESettings PGandESettings1;
     protected View View6;
     protected Commands_RawDataQuery RawDataQuery1;
     protected View View8;

@@ -104,7 +104,7 @@ CREATE TABLE IF NOT EXISTS WPT_NetworkSettings (
 );
 
 -- One row of demand-response settings.
-CREATE TABLE IF NOT EXISTS WPT_IxteDorSettings (
+CREATE TABLE IF NOT EXISTS WPT_PGandESettings (
     ID INT NOT NULL PRIMARY KEY,
     SetTempOption INT NULL,
     Delta1 INT NULL,

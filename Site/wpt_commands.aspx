@@ -3,7 +3,7 @@
 <%@ Register Src="~/Commands/AutoCalibration.ascx" TagName="AutoCalibration" TagPrefix="uc1" %>
 <%@ Register Src="~/Commands/ArchiveDatabase.ascx" TagName="ArchiveDatabase" TagPrefix="uc1" %>
 <%@ Register Src="~/WPT_RptCmdDetails.ascx" TagName="WPT_RptCmdDetails" TagPrefix="uc1" %>
-<%@ Register Src="~/Commands/IxteDorSettings.ascx" TagName="IxteDorSettings" TagPrefix="uc1" %>
+<%@ Register Src="~/Commands/PGandESettings.ascx" TagName="PGandESettings" TagPrefix="uc1" %>
 <%@ Register Src="~/Commands/RawDataQuery.ascx" TagName="RawDataQuery" TagPrefix="uc1" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <asp:Panel ID="Panel1" runat="server">
@@ -35,7 +35,7 @@
                 <uc1:WPT_RptCmdDetails ID="WPT_RptCmdDetails1" runat="server" />
             </asp:View>
             <asp:View ID="View6" runat="server">
-                <uc1:IxteDorSettings ID="IxteDorSettings1" runat="server" />
+                <uc1:PGandESettings ID="PGandESettings1" runat="server" />
             </asp:View>
             <asp:View ID="View8" runat="server">
                 <uc1:RawDataQuery ID="RawDataQuery1" runat="server" />

@@ -168,7 +168,7 @@ public class CommandTests
     [Fact]
     public async Task DemandResponseSettingsSaveChecksAndKeepPassword()
     {
-        WebClient.Exec("DELETE FROM WPT_IxteDorSettings");
+        WebClient.Exec("DELETE FROM WPT_PGandESettings");
         try
         {
             using var web = await Open("6");
@@ -176,7 +176,7 @@ public class CommandTests
             Assert.Equal("2", web.Value("txtModDeltaValue"));
             Assert.Equal((false, true), (web.Checked("rbtnYes"), web.Checked("rbtnNo")));
             await web.Post("btnSave", new() { [web.FindName("txtDRASHost")] = "dr.example", [web.FindName("txtUsername")] = "drUser", [web.FindName("txtPassword")] = "secret", [web.FindName("txtHighDeltaValue")] = "3", [web.FindName("rbtnYes")] = "rbtnYes" });
-            Assert.Equal("1|2|3|drUser|secret|dr.example", string.Join("|", WebClient.Query("SELECT SetTempOption, Delta1, Delta2, DRAPWSUsername, DRAPWSPassword, DRAPHost FROM WPT_IxteDorSettings").Rows[0].ItemArray));
+            Assert.Equal("1|2|3|drUser|secret|dr.example", string.Join("|", WebClient.Query("SELECT SetTempOption, Delta1, Delta2, DRAPWSUsername, DRAPWSPassword, DRAPHost FROM WPT_PGandESettings").Rows[0].ItemArray));
 
             await web.Get("wpt_commands.aspx");
             await web.PostBack(Menu, "6");
@@ -186,15 +186,15 @@ public class CommandTests
             await web.PostBack(option.Replace("SetTempOption", "rbtnFixedOption"), "", new() { [option] = "rbtnFixedOption" });
             await web.Post("btnSave", new() { [web.FindName("txtPrice1")] = "60", [web.FindName("txtPrice3")] = "65", [web.FindName("txtPrice5")] = "90" });
             Assert.Equal("Failed to Update.Invalid Setpoint value. Fixed Setpoint value should be between 55 and 85", web.Text("lblMessage"));
-            Assert.Equal(1, WebClient.Scalar("SELECT SetTempOption FROM WPT_IxteDorSettings"));
+            Assert.Equal(1, WebClient.Scalar("SELECT SetTempOption FROM WPT_PGandESettings"));
 
             await web.Post("btnSave", new() { [web.FindName("txtPrice1")] = "60", [web.FindName("txtPrice3")] = "65", [web.FindName("txtPrice5")] = "70" });
-            Assert.Equal("2|60|65|70|secret", string.Join("|", WebClient.Query("SELECT SetTempOption, Price1SetTemp, Price3SetTemp, Price5SetTemp, DRAPWSPassword FROM WPT_IxteDorSettings").Rows[0].ItemArray));
+            Assert.Equal("2|60|65|70|secret", string.Join("|", WebClient.Query("SELECT SetTempOption, Price1SetTemp, Price3SetTemp, Price5SetTemp, DRAPWSPassword FROM WPT_PGandESettings").Rows[0].ItemArray));
             Assert.True(web.Checked("rbtnFixedOption"));
         }
         finally
         {
-            WebClient.Exec("DELETE FROM WPT_IxteDorSettings");
+            WebClient.Exec("DELETE FROM WPT_PGandESettings");
         }
     }
 

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-public class Commands_IxteDorSettings : System.Web.UI.UserControl
+public class Commands_PGandESettings : System.Web.UI.UserControl
 {
     protected Label Label9;
     protected TextBox txtDRASHost;
@@ -248,10 +248,10 @@ public class Commands_IxteDorSettings : System.Web.UI.UserControl
             isUserSelectNo = 0;
         }
 
-        // The save is attempted only when validation produced no message. AddIxteDorSettings may
+        // The save is attempted only when validation produced no message. AddPGandESettings may
         // write its own failure text into errorMsg through the ref parameter. On success any text
         // is cleared.
-        if (errorMsg == "" && objDB.AddIxteDorSettings(setTemperatureOption, delta1, delta2, price1SetTemp, price3SetTemp, price5SetTemp, txtUsername.Text, password, txtDRASHost.Text,isUserSelectNo,ref errorMsg))
+        if (errorMsg == "" && objDB.AddPGandESettings(setTemperatureOption, delta1, delta2, price1SetTemp, price3SetTemp, price5SetTemp, txtUsername.Text, password, txtDRASHost.Text,isUserSelectNo,ref errorMsg))
         {
             errorMsg = "";
         }
@@ -273,7 +273,7 @@ public class Commands_IxteDorSettings : System.Web.UI.UserControl
 
     private string getStoredPassword(DBComponents objDB)
     {
-        DataTable dt = objDB.GetIxteDorSettings();
+        DataTable dt = objDB.GetPGandESettings();
         if (dt != null && dt.Rows.Count > 0 && !dt.Rows[0].IsNull("DRAPWSPassword"))
         {
             return dt.Rows[0]["DRAPWSPassword"].ToString();
@@ -308,7 +308,7 @@ public class Commands_IxteDorSettings : System.Web.UI.UserControl
 
         DBComponents objDB = new DBComponents();
 
-        DataTable dtPGsettings = objDB.GetIxteDorSettings();
+        DataTable dtPGsettings = objDB.GetPGandESettings();
 
         // With no stored row, the controls keep their markup values and no pending-event text is
         // set.

@@ -1,4 +1,4 @@
-<%@ Control Language="C#" Inherits="Commands_IxteDorSettings" %>
+<%@ Control Language="C#" Inherits="Commands_PGandESettings" %>
 <%@ Register Src="~/WPT_DisplayMessage.ascx" TagName="WPT_DisplayMessage" TagPrefix="uc1" %>
 <table>
     <tr>
