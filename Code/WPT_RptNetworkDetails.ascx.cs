@@ -86,7 +86,7 @@ public class WPT_RptNetworkDetails : System.Web.UI.UserControl
         try
         {
 
-            string path1 = Server.MapPath(@"Reports\WPT_RptNetworkDetails.rpt");
+            string rptPath = Server.MapPath(@"Reports\WPT_RptNetworkDetails.rpt");
 
             ConnectionInfo myconnectionInfo = new ConnectionInfo();
 
@@ -106,7 +106,7 @@ public class WPT_RptNetworkDetails : System.Web.UI.UserControl
             rptDoc = new ReportDocument();
 
             // The report opens from a temporary copy of the .rpt file rather than the file itself.
-            rptDoc.Load(path1, OpenReportMethod.OpenReportByTempCopy);
+            rptDoc.Load(rptPath, OpenReportMethod.OpenReportByTempCopy);
             CrystalReportViewer1.ReportSource = rptDoc;
             // LogOnInfo lists the tables of the current report source, so the credentials can only
             // be applied after ReportSource is assigned.
@@ -151,16 +151,16 @@ public class WPT_RptNetworkDetails : System.Web.UI.UserControl
 
         // The stored flag is "1" for Fahrenheit and "0" for Celsius; any selection other than "°C"
         // counts as Fahrenheit.
-        string temporaryF = "1";
+        string tempUnitF = "1";
         key = Registry.LocalMachine.OpenSubKey(@"Software\BelmeTec", true);
         if (TempDisplay_DropDownList.SelectedValue == "°C")
         {
-            temporaryF = "0";
+            tempUnitF = "0";
         }
-        key.SetValue("TemperatureUnit_F", temporaryF);
+        key.SetValue("TemperatureUnit_F", tempUnitF);
         key.Close();
         // The session copy is what Page_PreRender reads, so the dropdown keeps the new unit on
         // later requests.
-        Session["TempUnitF"] = temporaryF;
+        Session["TempUnitF"] = tempUnitF;
     }
 }

@@ -230,15 +230,15 @@ public class WPT_Graph : System.Web.UI.UserControl
 
         // Set Xaxis ranges
         DateTime dtDateStart, dtDateEnd;
-        double dYAxisStart, dYAxisEnd, dYAxisInterval;
+        double dXAxisStart, dXAxisEnd, dXAxisInterval;
         // This default X range is the requested span split into 15 intervals. GetData overwrites
         // it with the data's own span once any series returns rows.
         DateTime.TryParse(txtStartDate.Text + " " + StartTime_DropDownList.Text, out dtDateStart);
         DateTime.TryParse(txtEndDate.Text + " " + EndTime_DropDownList.Text, out dtDateEnd);
-        dYAxisStart = (dtDateStart.AddSeconds(0)).ToOADate();
-        dYAxisEnd = (dtDateEnd.AddSeconds(0)).ToOADate();
-        dYAxisInterval = (dYAxisEnd - dYAxisStart) / 15;
-        ChartWebControl1.PrimaryXAxis.Range = new MinMaxInfo(dYAxisStart, dYAxisEnd, dYAxisInterval);
+        dXAxisStart = (dtDateStart.AddSeconds(0)).ToOADate();
+        dXAxisEnd = (dtDateEnd.AddSeconds(0)).ToOADate();
+        dXAxisInterval = (dXAxisEnd - dXAxisStart) / 15;
+        ChartWebControl1.PrimaryXAxis.Range = new MinMaxInfo(dXAxisStart, dXAxisEnd, dXAxisInterval);
 
         // Enable the tooltip feature
         if (Tooltip_CheckBox.Checked == true)
@@ -257,7 +257,7 @@ public class WPT_Graph : System.Web.UI.UserControl
     {
         try
         {
-            int ncount = 0;
+            int nNodeID = 0;
             string[] sNodeIDs = { "" };
             if (txtNodeIDs.Text != "") sNodeIDs = txtNodeIDs.Text.Split(',');
             else return;
@@ -286,28 +286,28 @@ public class WPT_Graph : System.Web.UI.UserControl
                 {
                     // Node IDs are hexadecimal, so "1A" becomes 26. A non-hex entry throws, and
                     // the outer catch ends the update and keeps the series added so far.
-                    ncount = Convert.ToInt32(sNodeIDs[i].Trim(), 16);
-                    bool diplicate_id = false;
+                    nNodeID = Convert.ToInt32(sNodeIDs[i].Trim(), 16);
+                    bool duplicate_id = false;
 
                     for (int j = 0; j < i; j++)
                     {
                         if (sNodeIDs[i] == sNodeIDs[j])
                         {
-                            diplicate_id = true;
+                            duplicate_id = true;
                             break;
                         }
                     }
-                    if (diplicate_id == false)
+                    if (duplicate_id == false)
                     {
                         // A node ID of zero stops all remaining work, not just this node.
-                        if (ncount == 0) { ChartWebControl1.Series.EndUpdate(); return; }
+                        if (nNodeID == 0) { ChartWebControl1.Series.EndUpdate(); return; }
                         for (int k = 0; k < nSeriesCnt; k++)
                         {
                             //------------------------------------------------Setup Series Label------
                             string sLabel = "";
                             sLabel = sNodeIDs[i] + (k == 0 ? "_" + "ZoneTemp" : "_" + "SetpointTemp");
                             //------------------------------------------------Get Data----------------
-                            DataTable dataTable = GetData(ncount, dtStart, dtEnd, k);
+                            DataTable dataTable = GetData(nNodeID, dtStart, dtEnd, k);
                             //------------------------------------------------Insert Series & Data----
                             if (dataTable.Rows.Count > 0)
                             {
@@ -410,9 +410,9 @@ public class WPT_Graph : System.Web.UI.UserControl
         if (args != null)
         {
             DateTime dtX = (DateTime)model.GetXData(args.Index);
-            double[] dtY = model.GetY(args.Index);
+            double[] dYValues = model.GetY(args.Index);
 
-            double dY = dtY[0];
+            double dY = dYValues[0];
 
             ChartStyleInfo style = args.Style;
             style.ToolTip = series.Text
@@ -518,12 +518,12 @@ public class WPT_Graph : System.Web.UI.UserControl
                     if (endDt_G > dtE_d) dtE_d = endDt_G;
                 }
 
-                double dYAxisStart_d, dYAxisEnd_d, dYAxisInterval_d;
-                dYAxisStart_d = (dtSt_d.AddSeconds(0)).ToOADate();
-                dYAxisEnd_d = (dtE_d.AddSeconds(0)).ToOADate();
-                dYAxisInterval_d = (dYAxisEnd_d - dYAxisStart_d) / 15;
+                double dXAxisStart_d, dXAxisEnd_d, dXAxisInterval_d;
+                dXAxisStart_d = (dtSt_d.AddSeconds(0)).ToOADate();
+                dXAxisEnd_d = (dtE_d.AddSeconds(0)).ToOADate();
+                dXAxisInterval_d = (dXAxisEnd_d - dXAxisStart_d) / 15;
                 ChartWebControl1.PrimaryXAxis.RangeType = ChartAxisRangeType.Set;
-                ChartWebControl1.PrimaryXAxis.Range = new MinMaxInfo(dYAxisStart_d, dYAxisEnd_d, dYAxisInterval_d);
+                ChartWebControl1.PrimaryXAxis.Range = new MinMaxInfo(dXAxisStart_d, dXAxisEnd_d, dXAxisInterval_d);
                 startDt_G = dtSt_d;
                 endDt_G = dtE_d;
             }
@@ -550,7 +550,7 @@ public class WPT_Graph : System.Web.UI.UserControl
         DateTime dtime = new DateTime();
         double value = 0;
         StringBuilder sb = new StringBuilder();
-        int InseartedData = 0;
+        int ProcessedData = 0;
         double YInterval = 1.0;
         try
         {
@@ -600,8 +600,8 @@ public class WPT_Graph : System.Web.UI.UserControl
                 {
                     // Clearing the history near the end of the input makes the last points fall
                     // through to the keep branch, so the tail of the series is kept. Skipped
-                    // points also advance InseartedData, so it tracks the input position.
-                    if (Math.Abs(NodeData.Count - InseartedData) < 3)
+                    // points also advance ProcessedData, so it tracks the input position.
+                    if (Math.Abs(NodeData.Count - ProcessedData) < 3)
                         sb.Length = 0;
 
                     //-----------------------------------------ABCD------ variation control
@@ -610,7 +610,7 @@ public class WPT_Graph : System.Web.UI.UserControl
                         if (sb.Length < 120 && (sb.ToString().Contains("A") || sb.ToString().Contains("B")
                             || sb.ToString().Contains("C") || sb.ToString().Contains("D")))
                         {
-                            InseartedData++;
+                            ProcessedData++;
                             continue;
                         }
                         else
@@ -625,7 +625,7 @@ public class WPT_Graph : System.Web.UI.UserControl
                         if (sb.Length < 90 && (sb.ToString().Contains("A") || sb.ToString().Contains("B")
                             || sb.ToString().Contains("C") || sb.ToString().Contains("D")))
                         {
-                            InseartedData++;
+                            ProcessedData++;
                             continue;
                         }
                         else
@@ -640,7 +640,7 @@ public class WPT_Graph : System.Web.UI.UserControl
                         if (sb.Length < 60 && !sb.ToString().Contains("D") && (sb.ToString().Contains("A") || sb.ToString().Contains("B")
                             || sb.ToString().Contains("C")))
                         {
-                            InseartedData++;
+                            ProcessedData++;
                             continue;
                         }
                         else
@@ -653,7 +653,7 @@ public class WPT_Graph : System.Web.UI.UserControl
                         if (sb.Length < 30 && !sb.ToString().Contains("C") && !sb.ToString().Contains("D") &&
                             (sb.ToString().Contains("A") || sb.ToString().Contains("B")))
                         {
-                            InseartedData++; continue;
+                            ProcessedData++; continue;
                         }
                         else
                         {
@@ -665,7 +665,7 @@ public class WPT_Graph : System.Web.UI.UserControl
                         if (sb.Length < 20 && !sb.ToString().Contains("C") && !sb.ToString().Contains("D") &&
                             (sb.ToString().Contains("A") || sb.ToString().Contains("B")))
                         {
-                            InseartedData++; continue;
+                            ProcessedData++; continue;
                         }
                         else { tempDate.Add(dtime); tempValue.Add(value); sb.Length = 0; }
                     }
@@ -674,7 +674,7 @@ public class WPT_Graph : System.Web.UI.UserControl
                         if (sb.Length < 8 && !sb.ToString().Contains("C") && !sb.ToString().Contains("D") &&
                             (sb.ToString().Contains("A") || sb.ToString().Contains("B")))
                         {
-                            InseartedData++; continue;
+                            ProcessedData++; continue;
                         }
                         else { tempDate.Add(dtime); tempValue.Add(value); sb.Length = 0; }
                     }
@@ -682,7 +682,7 @@ public class WPT_Graph : System.Web.UI.UserControl
                     {
                         if (sb.Length < 4 && (sb.ToString().Contains("A") || sb.ToString().Contains("B")))
                         {
-                            InseartedData++;
+                            ProcessedData++;
                             continue;
                         }
                         else
@@ -692,7 +692,7 @@ public class WPT_Graph : System.Web.UI.UserControl
                     }
                 }
                 count++;
-                InseartedData++;
+                ProcessedData++;
             }
 
             // Both lists grow together, so they stay the same length and pair up by index. A

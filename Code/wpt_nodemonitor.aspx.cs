@@ -203,29 +203,29 @@ public class TreeViewPage : System.Web.UI.Page, System.Web.SessionState.IRequire
     private DataView GetDataView(string strNodeID, string strNodeName)
     {
 
-        DataSet dsgetNodeDetails = objDBComponents.GetGridViewData();
-        DataView dvgetserialnumber = dsgetNodeDetails.Tables[0].DefaultView;
+        DataSet dsNodeDetails = objDBComponents.GetGridViewData();
+        DataView dvNodeDetails = dsNodeDetails.Tables[0].DefaultView;
 
         // An empty ID or "0" skips the ID filter and goes straight to the name match.
         if (strNodeID != "" && strNodeID != "0")
         {
-            dvgetserialnumber.RowFilter = string.Format("NodeID={0}", strNodeID);
-            if (dvgetserialnumber.Count > 0)
+            dvNodeDetails.RowFilter = string.Format("NodeID={0}", strNodeID);
+            if (dvNodeDetails.Count > 0)
             {
-                return dvgetserialnumber;
+                return dvNodeDetails;
             }
 
         }
-        dvgetserialnumber = dsgetNodeDetails.Tables[0].DefaultView;
+        dvNodeDetails = dsNodeDetails.Tables[0].DefaultView;
         // Doubles single quotes so the name stays inside the quoted LIKE pattern.
-        dvgetserialnumber.RowFilter = string.Format("NodeName  like '%{0}%'", (strNodeName ?? "").Replace("'", "''"));
+        dvNodeDetails.RowFilter = string.Format("NodeName  like '%{0}%'", (strNodeName ?? "").Replace("'", "''"));
 
-        if (dvgetserialnumber.Count > 0)
+        if (dvNodeDetails.Count > 0)
         {
-            return dvgetserialnumber;
+            return dvNodeDetails;
         }
 
-        return dvgetserialnumber;
+        return dvNodeDetails;
     }
 
 }

@@ -37,13 +37,13 @@ public class Commands_AutoCalibration : System.Web.UI.UserControl, IGoEvent
         {
             int nodeId = CommandSettings1.NodeID;
             var Common = new WPT_Common();
-            int nodeType = Common.IsBCDExist(nodeId);
-            if (nodeType != 0)
+            int pendingCommandType = Common.IsBCDExist(nodeId);
+            if (pendingCommandType != 0)
             {
                 // The confirm dialog is added only for a single node that the lookup reports as
                 // non-zero. Returning false from confirm cancels the postback, so the click
                 // handler does not run.
-                btnSetOffset.Attributes.Add("onclick", "javascript:return confirm('" + Common.BCDAlertMessage(nodeId, nodeType, Common.constintCmdTempOffset) + "')");
+                btnSetOffset.Attributes.Add("onclick", "javascript:return confirm('" + Common.BCDAlertMessage(nodeId, pendingCommandType, Common.constintCmdTempOffset) + "')");
             }
         }
 

@@ -203,13 +203,13 @@ using System.Data.SqlClient ;
 
         protected void gvNodes_RowDataBound(object sender, GridViewRowEventArgs e)
         {
-            string strNodeID = "";
+            string strNodeGroupID = "";
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                strNodeID = DataBinder.Eval(e.Row.DataItem, "Node Group ID").ToString();
+                strNodeGroupID = DataBinder.Eval(e.Row.DataItem, "Node Group ID").ToString();
 
                 ImageButton btn = (ImageButton)e.Row.FindControl("btnDelete");
-                btn.Attributes.Add("onclick", "javascript:return confirm('This will delete the Node group" + strNodeID + ". Are you sure you want to delete this record? ')");
+                btn.Attributes.Add("onclick", "javascript:return confirm('This will delete the Node group" + strNodeGroupID + ". Are you sure you want to delete this record? ')");
                 // Only security level "9" sees the delete button. The command handler checks the
                 // level again, because hiding the button alone does not block a posted command.
                 if (Session["SecurityLevel"].ToString() != "9")

@@ -286,12 +286,12 @@ public class Configuration_Repeater : System.Web.UI.UserControl
         // Cells are counted from the end of the row. The last four columns must stay name,
         // location, BACnet ID and offset, in that order. Adding a column after them shifts every
         // read below.
-        int rowIndex = gv.SelectedRow.Cells.Count;
+        int cellCount = gv.SelectedRow.Cells.Count;
         string NodeID = "";
-        string NodeName = gv.SelectedRow.Cells[rowIndex - 4].Text;
-        string Location = gv.SelectedRow.Cells[rowIndex - 3].Text;
-        string BacnetID = gv.SelectedRow.Cells[rowIndex - 2].Text;
-        string OffsetValue = gv.SelectedRow.Cells[rowIndex - 1].Text;
+        string NodeName = gv.SelectedRow.Cells[cellCount - 4].Text;
+        string Location = gv.SelectedRow.Cells[cellCount - 3].Text;
+        string BacnetID = gv.SelectedRow.Cells[cellCount - 2].Text;
+        string OffsetValue = gv.SelectedRow.Cells[cellCount - 1].Text;
 
         Label lblNodeID = (Label)gv.SelectedRow.FindControl("lblNodeID");
         if (lblNodeID != null)

@@ -39,10 +39,10 @@ public class GroupInfo_ChangeSetPoint : System.Web.UI.UserControl {
                 int nParentNodeID = 0;
                 if (Request.Form.Count > 0) {
                     // Retrieve group name
-                    HiddenField hdnGroupName = (HiddenField)Parent.FindControl("hdnGroupName");
-                    lblGroupValue.Text = hdnGroupName.Value;
-                    hdnGroupName = (HiddenField)Parent.FindControl("hdnGroupType");
-                    String strGroupType = hdnGroupName.Value;
+                    HiddenField hdnField = (HiddenField)Parent.FindControl("hdnGroupName");
+                    lblGroupValue.Text = hdnField.Value;
+                    hdnField = (HiddenField)Parent.FindControl("hdnGroupType");
+                    String strGroupType = hdnField.Value;
                     if (strGroupType == "GROUP") {
                         lblGroupName.Text = "Group Name";
                         lblSetPoint.Text = "";
@@ -51,8 +51,8 @@ public class GroupInfo_ChangeSetPoint : System.Web.UI.UserControl {
                     else {
                         lblGroupName.Text = "Node Name";
 
-                        hdnGroupName = (HiddenField)Parent.FindControl("hdnGroupValue");
-                        int nNodeID = int.Parse(hdnGroupName.Value);
+                        hdnField = (HiddenField)Parent.FindControl("hdnGroupValue");
+                        int nNodeID = int.Parse(hdnField.Value);
                         nParentNodeID = nNodeID;
 
                         String strCurrentSetpoint = "";
@@ -72,12 +72,12 @@ public class GroupInfo_ChangeSetPoint : System.Web.UI.UserControl {
                     }
                     
                     // Clears the displayed message when the tree view selection changed
-                    hdnGroupName = (HiddenField)Parent.FindControl("hdnTreeViewChange");
-                    if (hdnGroupName.Value == "YES") {
+                    hdnField = (HiddenField)Parent.FindControl("hdnTreeViewChange");
+                    if (hdnField.Value == "YES") {
                         objWPT_DisplayMessage.Message = "";
                         objWPT_DisplayMessage.Visible = false;
                     }
-                    hdnGroupName.Value = "";
+                    hdnField.Value = "";
 
                     if (Session["TempUnitF"].ToString() == "0") {
                         lblSetPointTemp0.Text = "Current Setpoint (°C)";
@@ -130,14 +130,14 @@ public class GroupInfo_ChangeSetPoint : System.Web.UI.UserControl {
     
     protected void btnUpdate_Click(object sender, EventArgs e) {
         try {
-            // Get the group type from the selected node of the trreview
-            HiddenField hdnGroupName = (HiddenField)Parent.FindControl("hdnGroupType");
-            String strGroupType = hdnGroupName.Value;
+            // Get the group type from the selected node of the treeview
+            HiddenField hdnField = (HiddenField)Parent.FindControl("hdnGroupType");
+            String strGroupType = hdnField.Value;
             String strErrorMessage = "";
 
             // Get the group value or node_id from the selected node of the treeview            
-            hdnGroupName = (HiddenField)Parent.FindControl("hdnGroupValue");
-            int nGroupValue = int.Parse(hdnGroupName.Value);
+            hdnField = (HiddenField)Parent.FindControl("hdnGroupValue");
+            int nGroupValue = int.Parse(hdnField.Value);
             bool bRetValue = false;
             String strSetpointOption = txtSetPointTemp.Text;
             String strSetpointOptionNode = lblSetPoint.Text;
