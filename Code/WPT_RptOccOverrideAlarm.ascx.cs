@@ -107,7 +107,7 @@ public partial class WPT_RptOccOverrideAlarm : System.Web.UI.UserControl
         int nodeGroupID = 0;
         DateTime date = DateTime.Now;
         // On the first pass, both boxes are set to today and the node group defaults to "0". Those
-        // values are sent to the report, and then the boxes are cleared again at line 117.
+        // values are sent to the report, and then the boxes are cleared again at the end of this branch.
         if (count == 0)
         {
             txtStartDate.Text = DateTime.Now.ToShortDateString();

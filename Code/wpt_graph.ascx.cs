@@ -235,8 +235,8 @@ public class WPT_Graph : System.Web.UI.UserControl
         // it with the data's own span once any series returns rows.
         DateTime.TryParse(txtStartDate.Text + " " + StartTime_DropDownList.Text, out dtDateStart);
         DateTime.TryParse(txtEndDate.Text + " " + EndTime_DropDownList.Text, out dtDateEnd);
-        dXAxisStart = (dtDateStart.AddSeconds(0)).ToOADate();
-        dXAxisEnd = (dtDateEnd.AddSeconds(0)).ToOADate();
+        dXAxisStart = dtDateStart.ToOADate();
+        dXAxisEnd = dtDateEnd.ToOADate();
         dXAxisInterval = (dXAxisEnd - dXAxisStart) / 15;
         ChartWebControl1.PrimaryXAxis.Range = new MinMaxInfo(dXAxisStart, dXAxisEnd, dXAxisInterval);
 
@@ -304,8 +304,7 @@ public class WPT_Graph : System.Web.UI.UserControl
                         for (int k = 0; k < nSeriesCnt; k++)
                         {
                             //------------------------------------------------Setup Series Label------
-                            string sLabel = "";
-                            sLabel = sNodeIDs[i] + (k == 0 ? "_" + "ZoneTemp" : "_" + "SetpointTemp");
+                            string sLabel = sNodeIDs[i] + (k == 0 ? "_" + "ZoneTemp" : "_" + "SetpointTemp");
                             //------------------------------------------------Get Data----------------
                             DataTable dataTable = GetData(nNodeID, dtStart, dtEnd, k);
                             //------------------------------------------------Insert Series & Data----
@@ -347,9 +346,8 @@ public class WPT_Graph : System.Web.UI.UserControl
 
             ChartWebControl1.Series.EndUpdate();
         }
-        catch (Exception except)
+        catch (Exception)
         {
-            string errMsg = except.Message;
             ChartWebControl1.Series.EndUpdate();
         }
     }
@@ -380,7 +378,7 @@ public class WPT_Graph : System.Web.UI.UserControl
 
             if (index < model.Count)
             {
-                dtX = (DateTime)model.GetXData((int)e.Value);
+                dtX = (DateTime)model.GetXData(index);
                 e.Label = GetFormattedLabelText(dtX);
             }
             else
@@ -390,10 +388,7 @@ public class WPT_Graph : System.Web.UI.UserControl
     }
     private string GetFormattedLabelText(DateTime dtX)
     {
-        string sFormatted;
-
-        sFormatted = dtX.ToString();
-        return sFormatted;
+        return dtX.ToString();
     }
     // Initializes the model for the chart.
     private void InitChartBasedOnModel(ChartOversizedDataBindModel model)
@@ -497,7 +492,6 @@ public class WPT_Graph : System.Web.UI.UserControl
                     row[1] = yValue;
                     dataTable.Rows.Add(row);
                 }
-                int uncompressedCount = compressedData.Count;
             }
             else
             {
@@ -519,8 +513,8 @@ public class WPT_Graph : System.Web.UI.UserControl
                 }
 
                 double dXAxisStart_d, dXAxisEnd_d, dXAxisInterval_d;
-                dXAxisStart_d = (dtSt_d.AddSeconds(0)).ToOADate();
-                dXAxisEnd_d = (dtE_d.AddSeconds(0)).ToOADate();
+                dXAxisStart_d = dtSt_d.ToOADate();
+                dXAxisEnd_d = dtE_d.ToOADate();
                 dXAxisInterval_d = (dXAxisEnd_d - dXAxisStart_d) / 15;
                 ChartWebControl1.PrimaryXAxis.RangeType = ChartAxisRangeType.Set;
                 ChartWebControl1.PrimaryXAxis.Range = new MinMaxInfo(dXAxisStart_d, dXAxisEnd_d, dXAxisInterval_d);

@@ -144,13 +144,12 @@ public class TreeViewPage : System.Web.UI.Page, System.Web.SessionState.IRequire
         Menu3.Items[0].Selected = true;
         MultiView1.ActiveViewIndex = 0;
         TreeView1.Nodes[0].Selected = true;
-        TreeView tv = TreeView1;
         WPT_Common objwptcommon = new WPT_Common();
         int nodeid = 0;
         string Name = "";
 
         // Searches the nodes of every group in the tree, and stops at the first match.
-        foreach (TreeNode objgroupNode in tv.Nodes)
+        foreach (TreeNode objgroupNode in TreeView1.Nodes)
         for (int i = 0; i < objgroupNode.ChildNodes.Count && nodeid == 0; i++)
         {
             TreeNode objchildNode = objgroupNode.ChildNodes[i];

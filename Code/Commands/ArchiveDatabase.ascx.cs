@@ -31,10 +31,9 @@ public class Commands_ArchiveDatabase : System.Web.UI.UserControl
         try
         {
             String backupPath = ConfigurationManager.AppSettings["BackupPath"].ToString();
-            string strForDirectory = backupPath;
 
             // Every level of the path is created, e.g. D:\Backups\Db\Daily\.
-            System.IO.Directory.CreateDirectory(strForDirectory);
+            System.IO.Directory.CreateDirectory(backupPath);
             // The setting is joined directly to the file name, so it must end with a separator;
             // ToFileTime gives an 18-digit tick count, keeping names unique and sortable.
             backupPath = backupPath + DateTime.Now.ToFileTime().ToString() + ".bak";

@@ -351,12 +351,12 @@ public class Commands_PGandESettings : System.Web.UI.UserControl
 
             if (!dr.IsNull("APEEventPendingTime") && flag == 1)
             {
-                lblIsDREventPending.Text = hdnPendingEvent.Value.ToString() + dr["APEEventPendingTime"].ToString();
+                lblIsDREventPending.Text = hdnPendingEvent.Value + dr["APEEventPendingTime"].ToString();
                 lblIsDREventPending.ForeColor = System.Drawing.Color.Red;
             }
             else
             {
-                lblIsDREventPending.Text = hdnNoPendingEvent.Value.ToString();
+                lblIsDREventPending.Text = hdnNoPendingEvent.Value;
                 lblIsDREventPending.ForeColor = System.Drawing.Color.Black;
             }
 

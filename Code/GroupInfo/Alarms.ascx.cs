@@ -46,7 +46,6 @@ public class GroupInfo_Alarms : System.Web.UI.UserControl
             // same call then updates that link.
             int iAlarmID = int.Parse(hdnAlarmID.Value);
             int GroupID = 0;
-            DBComponents objDBComp = new DBComponents();
             bool statusAlarm = false;
 
             GroupID = WPT_NodeGroupList1.NodeGroupID;
@@ -54,7 +53,7 @@ public class GroupInfo_Alarms : System.Web.UI.UserControl
             // the failure branch shows this message.
             if (ddlUserGroup.Items.Count > 0 && ddlUserGroup.SelectedValue != "")
             {
-                statusAlarm = objDBComp.UpdateAlarmGroup(iAlarmID, GroupID, int.Parse(ddlAlarmType.SelectedValue), Int32.Parse(ddlUserGroup.SelectedValue), ref sMessage);
+                statusAlarm = objDBComponents.UpdateAlarmGroup(iAlarmID, GroupID, int.Parse(ddlAlarmType.SelectedValue), Int32.Parse(ddlUserGroup.SelectedValue), ref sMessage);
             }
             else
             {
@@ -137,14 +136,13 @@ public class GroupInfo_Alarms : System.Web.UI.UserControl
         int iAlarmGroupID = 0;
         try
         {
-            DBComponents objDBComp = new DBComponents();
             // Any other command, or a user below level "9", does nothing here apart from hiding
             // the message box.
             if (e.CommandName == "DeleteAlarmGroup" && Session["SecurityLevel"].ToString() == "9")
             {
                 if (int.TryParse(e.CommandArgument.ToString(), out iAlarmGroupID))
                 {
-                    bool statusValue = objDBComp.DeleteAlarmGroup(iAlarmGroupID);
+                    bool statusValue = objDBComponents.DeleteAlarmGroup(iAlarmGroupID);
                     if (statusValue)
                     {
                         // The grid is rebound only when the delete succeeds; on failure no message

@@ -60,7 +60,7 @@ public class GroupInfo_ChangeSetPoint : System.Web.UI.UserControl {
                         objBusinessLayer.GetNodeCurrentTemp(nNodeID, "", ref strCurrentSetpoint, ref strCurrentNodeTemp);
 
                         if (Session["TempUnitF"].ToString() == "0") {
-                            float fNodeTemp = (float)float.Parse(strCurrentNodeTemp);
+                            float fNodeTemp = float.Parse(strCurrentNodeTemp);
 
                             lblSetPoint.Text = (Math.Round((int.Parse(strCurrentSetpoint) - 32) / 1.8)).ToString();
                             lblZoneTemp.Text = (Math.Round((fNodeTemp - 32.0) / 1.8, 2)).ToString();                          
@@ -86,7 +86,6 @@ public class GroupInfo_ChangeSetPoint : System.Web.UI.UserControl {
                     }
                 }
 
-                WPT_Common objCommon = new WPT_Common();
                 int nRetValue = objCommon.IsBCDExist(nParentNodeID);
                 if (nRetValue != 0) {
                     btnUpdate.Attributes.Add("onclick", "javascript:return confirm('" + objCommon.BCDAlertMessage(nParentNodeID, nRetValue, objCommon.constintCmdSetPoint) + "')");                    
